@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.AchiveEngine;
-using Assets.Scripts.Constants;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.InternalControllers;
 using Assets.Scripts.WizzardSwipeEngine;
@@ -859,9 +857,8 @@ public class GameManager : MonoBehaviour
 		// The finish entry is always marked done here, because this panel is only built after a
 		// win.
 		QuestStatus.Add(true);
-		// questCount already counts the finish entry, so the first optional quest is stored under
-		// index 1 here.
-		questCount++;
+		// questCount leaves out the finish entry, so the first optional quest is stored under index
+		// 0, the slot SetLevelAchivmentsAddGold, MenuManager and LevelButtonInfo use for it.
 		
 		//AchivmentDamageEnemyOnStack - массовый урон
 		if (LevelSettings.ActiveAchivmentDamageEnemyOnStack)
@@ -973,9 +970,8 @@ public class GameManager : MonoBehaviour
 		}
 
 		winPanelController.SetWinTitle(LevelSettings.LevelId);
-		// questCount already counts the finish entry, so the value passed is one more than the
-		// number of list items. For example, with two active quests the lists hold 3 items and 4
-		// is passed.
+		// questCount leaves out the finish entry, so adding 1 gives the list length. For example,
+		// with two active quests the lists hold 3 items and 3 is passed.
 		winPanelController.ShowResult(questCount + 1, TextQuests, TextQuestsMoney, QuestStatus);
 	}
 	/// <summary>

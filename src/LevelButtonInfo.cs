@@ -582,18 +582,13 @@ public class LevelButtonInfo : MonoBehaviour
 
         LevelSettings.StartingText = _startingText;
 
-        // Clear runs on the list LevelSettings holds before the reassignment. After the first run
-        // that list is the same shared static list, so clearing it also empties the one just
-        // parsed. That is why parsing runs first and the lists are filled afresh on each call.
-        LevelSettings.IndexForEventsWhitSpawn.Clear();
+        // ParseFile has already emptied and refilled the shared static lists, so LevelSettings is
+        // handed them as they are. They are not cleared here: from the second call on
+        // LevelSettings holds these same lists, and clearing them would empty what was just parsed.
         LevelSettings.IndexForEventsWhitSpawn = _indexForEventsWhitSpawn;
-        LevelSettings.CountForEventsWhitSpawn.Clear();
         LevelSettings.CountForEventsWhitSpawn = _countForEventsWhitSpawn;
-        LevelSettings.GoldForEventsWhitSpawn.Clear();
         LevelSettings.GoldForEventsWhitSpawn = _goldForEventsWhitSpawn;
-        LevelSettings.GoldForEventsWhitUpSpawnProbability.Clear();
         LevelSettings.GoldForEventsWhitUpSpawnProbability = _goldForEventsWhitUpSpawnProbability;
-        LevelSettings.UpSpawnProbabilityEvents.Clear();
         LevelSettings.UpSpawnProbabilityEvents = _upSpawnProbability;
 
         LevelSettings.IntervalForSpawnEnemy = _intervalForSpawnEnemy;

@@ -100,6 +100,10 @@ public class MenuManager : MonoBehaviour
 
     public void AdsViewing(bool viewAds = true)
     {
+        if (viewAds)
+        {
+            ShopController.Singleton.AddMana(500);
+        }
     }
 
     /// <summary>
@@ -236,7 +240,7 @@ public class MenuManager : MonoBehaviour
 
         TextViewLevelName.text = "Day " + LevelSettings.LevelId + "";
 
-        PrepareUiForStartingLevel(i, questDescriptions, gold, compleate);
+        PrepareUiForStartingLevel(i + 1, questDescriptions, gold, compleate);
 
     }
 

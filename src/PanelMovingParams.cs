@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 using Assets.Scripts.Core.InternalControllers;
 
 [RequireComponent(typeof(Animation))]

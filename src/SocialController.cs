@@ -109,7 +109,9 @@ public class SocialController : MonoBehaviour {
 	}
 
 	public void NoAdsInApp() {
+		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction += OnPurchaseFlowFinishedAction;
 		SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase (CONSTANTS.INAPP_NOADS_ID);
+		bayingItem = CONSTANTS.INAPP_NOADS_ID;
 	}
 
 	public void GetProductCosts(){
@@ -194,6 +196,9 @@ public class SocialController : MonoBehaviour {
 			}
 			if (result.product.id.Equals(CONSTANTS.INAPP_GOLDPACK_BIG)) {
 				PrefabController.AddGoldToBank(10000);
+			}
+			if (result.product.id.Equals(CONSTANTS.INAPP_NOADS_ID)) {
+				PrefabController.SetNoAdsItem(true);
 			}
 		} else {
 			Debug.Log ("Product " + result.product.id + " purchase Failed");
