@@ -385,6 +385,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Serialized lists are never null, as after Unity's inspector.</summary>
+        internal static void EmptyLists(Component component)
+        {
+            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (field.GetValue(component) == null && field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    field.SetValue(component, Activator.CreateInstance(field.FieldType));
+                }
+            }
+        }
+
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             var obj = value as Object;

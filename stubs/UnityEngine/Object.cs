@@ -94,6 +94,7 @@ namespace UnityEngine
                 if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);
             }
             var component = (Component)Activator.CreateInstance(type, true);
+            Engine.EmptyLists(component);
             component._gameObject = this;
             _components.Add(component);
             Engine.AwakeOne(component);
