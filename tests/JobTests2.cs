@@ -87,14 +87,20 @@ namespace Tests
         public void OutOfManaOfferGivesManaForAnAd()
         {
             Game.Start();
+            // Before SocialController.Start has run, no video is ready yet.
+            var notices = SA_Singleton<UM_NotificationController>.instance;
+            Assert.False(SocialController.Singleton.ShowUnity3DAds());
+            Assert.Equal("Loading...", notices.LastPopupMessage);
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Assert.False(SocialController.Singleton.ShowUnity3DAds());
+            Assert.Equal("Please check your Internet connection", notices.LastPopupMessage);
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
             Game.Do("wait 1");
             PrefabController.SetCurrentMana(1);
             StartLevel1();
             Assert.NotNull(Game.Find("PanelMana"));
             Assert.Equal(GameManager.State.Pause, GameManager.singleton.state);
-
-            // The video stand-in is ready once SocialController.Start has run, always before a
-            // player can act, so the game's path never shows "Loading..." or the connection notice.
             Game.Do("click ButtonManaAd");
             Assert.Null(Game.Find("PanelMana"));
             Assert.Equal("501", Game.Text("TextMana"));

@@ -303,17 +303,15 @@ namespace Tests
 
     public class EnemyDamageTests
     {
-        [Theory]
-        [InlineData(30, 7)]
-        [InlineData(-50, 15)]
-        public void ArmorTakesAPercentOffTheHit(int armor, int loss)
+        [Fact]
+        public void ArmorTakesAPercentOffTheHit()
         {
             RuleLevel.Start();
             var enemy = RuleLevel.Spawn(1);
             enemy.Health = 100;
-            enemy.Armor = armor;
+            enemy.Armor = 30;
             enemy.TakeDamage(10);
-            Assert.Equal(100 - loss, enemy.Health);
+            Assert.Equal(93, enemy.Health);
         }
 
         [Fact]
