@@ -111,7 +111,6 @@ public class SocialController : MonoBehaviour {
 	public void NoAdsInApp() {
 		UM_InAppPurchaseManager.OnPurchaseFlowFinishedAction += OnPurchaseFlowFinishedAction;
 		SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase (CONSTANTS.INAPP_NOADS_ID);
-		bayingItem = CONSTANTS.INAPP_NOADS_ID;
 	}
 
 	public void GetProductCosts(){
