@@ -14,7 +14,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         internal Rigidbody2D Body()
         {
@@ -105,9 +104,7 @@ namespace UnityEngine
         public float speed = 1f;
 
         public void SetBool(string name, bool value) { _parameters[name] = value; }
-        public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
-        public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
         public void Stop() { }
     }
 
@@ -131,9 +128,7 @@ namespace UnityEngine
     /// <summary>A blank placeholder texture.</summary>
     public class Texture2D : Object
     {
-        public readonly int width, height;
-
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class TextAsset : Object

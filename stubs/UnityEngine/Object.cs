@@ -156,7 +156,6 @@ namespace UnityEngine
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Vector3 eulerAngles { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public int childCount { get { return _children.Count; } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
 
         public Vector3 lossyScale
@@ -190,8 +189,6 @@ namespace UnityEngine
             if (value != null) value._children.Add(this);
             if (worldPositionStays) position = world;
         }
-
-        public Transform GetChild(int index) { return _children[index]; }
 
         public Transform Find(string name)
         {
@@ -230,7 +227,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector2 sizeDelta;
     }
 
     public class Behaviour : Component
