@@ -106,6 +106,26 @@ namespace Tests
             Do("press 0 -2", "drag " + F(x / 2) + " " + F((y - 2) / 2), "drag " + F(x) + " " + F(y), "release", "wait 0.1");
         }
 
+        /// <summary>A swipe at the first living enemy, or at the object of that name.</summary>
+        public static void Hit(string name = null)
+        {
+            var target = name == null ? UnityEngine.Object.FindObjectsOfType<Enemy>().First(e => e.Health > 0).gameObject : Find(name);
+            Swipe(target.transform.position.x, target.transform.position.y);
+            Do("wait 0.6");
+        }
+
+        /// <summary>From the menu: day 1 opened, its first skeleton's card closed, both skeletons shot; the win panel is up.</summary>
+        public static void WinDay1(Action beforeLastHit = null)
+        {
+            Do("click ButtonLevel1", "click ButtonStartLevel", "wait 1");
+            Do("click ButtonMessageOk", "wait 4", "click ButtonNewEnemyOk");
+            Hit();
+            Do("wait 3");
+            beforeLastHit?.Invoke();
+            Hit();
+            Do("wait 1.5");
+        }
+
         static string F(float value)
         {
             return value.ToString(System.Globalization.CultureInfo.InvariantCulture);

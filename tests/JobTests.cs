@@ -19,13 +19,6 @@ namespace Tests
             return Object.FindObjectsOfType<Enemy>().Where(e => e.Health > 0).ToArray();
         }
 
-        static void Hit(string name = null)
-        {
-            var target = name == null ? Alive()[0].gameObject : Game.Find(name);
-            Game.Swipe(target.transform.position.x, target.transform.position.y);
-            Game.Do("wait 0.6");
-        }
-
         /// <summary>From the menu: picks the day and opens it through the loading scene; the start message is shown.</summary>
         static void Open(int day)
         {
@@ -37,13 +30,7 @@ namespace Tests
         {
             Game.Start();
             Game.Do("wait 1");
-            Open(1);
-            Game.Do("click ButtonMessageOk", "wait 4", "click ButtonNewEnemyOk");
-            Hit();
-            Game.Do("wait 3");
-            beforeLastHit?.Invoke();
-            Hit();
-            Game.Do("wait 1.5");
+            Game.WinDay1(beforeLastHit);
         }
 
         /// <summary>A quest row as the player reads it: its text, its gold and its mark.</summary>
@@ -98,20 +85,20 @@ namespace Tests
             Game.Do("wait 1");
             Assert.Equal("Perform a swipe in the direction of the enemy", Game.Text("TextTutorialMessage"));
             Game.Do("click ButtonTutorialOk");
-            Hit("FirstSkeleton");
+            Game.Hit("FirstSkeleton");
             Assert.Equal("Kill second skeleton!", Game.Text("TextTutorialMessage"));
             Assert.Equal(4f, Game.Find("SecondSkeleton").transform.position.y);
             Game.Do("wait 1.5", "click ButtonTutorialOk", "wait 0.5");
             Assert.True(Game.Find("SecondSkeleton").transform.position.y < 4f);
             Assert.Equal(4f, Game.Find("LastSkeleton").transform.position.y);
-            Hit("SecondSkeleton");
-            Hit("SecondSkeleton");
+            Game.Hit("SecondSkeleton");
+            Game.Hit("SecondSkeleton");
             Assert.Equal("Kill last skeleton!", Game.Text("TextTutorialMessage"));
             Game.Do("click ButtonTutorialOk", "wait 0.5");
             Assert.True(Game.Find("LastSkeleton").transform.position.y < 4f);
             Assert.False(PrefabController.GetTutorialCompleate());
-            Hit("LastSkeleton");
-            Hit("LastSkeleton");
+            Game.Hit("LastSkeleton");
+            Game.Hit("LastSkeleton");
             Assert.Equal("You win!", Game.Text("TextTutorialMessage"));
             Assert.True(PrefabController.GetTutorialCompleate());
             Game.Do("wait 1.5", "click ButtonTutorialOk");
@@ -192,7 +179,7 @@ namespace Tests
             Assert.Empty(Alive());
             Game.Do("wait 1", "click ButtonNewEnemyOk");
             Assert.Single(Alive());
-            Hit();
+            Game.Hit();
             Assert.Empty(Alive());
             Assert.Equal("495", Game.Text("TextMana"));
             Assert.Equal("10", Game.Text("TextMoney"));

@@ -29,28 +29,6 @@ namespace Tests
             Game.Do("click ButtonLevel1", "click ButtonStartLevel", "wait 1");
         }
 
-        /// <summary>Throws at the first living skeleton, clearing enemy cards, until the win panel shows.</summary>
-        static void WinLevel()
-        {
-            Game.Do("click ButtonMessageOk");
-            for (int i = 0; i < 300 && Game.Find("PanelWin") == null; i++)
-            {
-                var enemy = UnityEngine.Object.FindObjectsOfType<Enemy>().FirstOrDefault(e => e.Health > 0);
-                if (Game.Find("ButtonNewEnemyOk") != null)
-                {
-                    Game.Do("click ButtonNewEnemyOk");
-                }
-                else if (enemy != null)
-                {
-                    Game.Swipe(enemy.transform.position.x, enemy.transform.position.y - 0.5f);
-                }
-                else
-                {
-                    Game.Do("wait 0.2");
-                }
-            }
-        }
-
         [Fact]
         public void PanelsShowAndCloseByTypeWithClickAndEscape()
         {
@@ -252,8 +230,7 @@ namespace Tests
             Assert.Equal("click", Sounds.clip.name);
             Assert.True(Sounds.isPlaying);
             Game.Do("click ButtonCloseShop");
-            StartLevel1();
-            WinLevel();
+            Game.WinDay1();
             Assert.NotNull(Game.Find("PanelWin"));
             Assert.Equal("win", Sounds.clip.name);
             Assert.True(Sounds.isPlaying);
