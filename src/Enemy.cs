@@ -279,10 +279,10 @@ public class Enemy : MonoBehaviour, IPauseable
     private void preinitParametrs()
     {
         _imageHealthBar = GetComponentInChildren<Canvas>().gameObject.GetComponentInChildren<Image>();
-        // Only the health-bar reference value is scaled; Health itself is not, so with
-        // MonstersHpPercent = 50 and Health = 10 the bar starts at 10/5 and stays full until
-        // Health drops below 5.
-        _startHealth = (int)(Health * ((float)LevelSettings.MonstersHpPercent / 100));
+        // Health and the health-bar reference value are scaled; e.g. Health 10 at
+        // MonstersHpPercent = 50 gives 5, and the bar starts full.
+        Health = (int)(Health * ((float)LevelSettings.MonstersHpPercent / 100));
+        _startHealth = Health;
         // Money is scaled here once per enemy; e.g. Money 10 at 150 percent gives 15, and the cast
         // truncates toward zero.
         Money = (int)((float)Money * ((float)LevelSettings.MonstersMoneyPercent / 100));
@@ -466,11 +466,10 @@ public class Enemy : MonoBehaviour, IPauseable
         var enemys = FindObjectsOfType<Enemy>();
         foreach (Enemy enemy in enemys)
         {
-            if (enemy.Health < 1) {continue;}
+            if (enemy.Health < 1 || enemy == this) {continue;}
             Vector2 moveDirection = (enemy.gameObject.transform.position - transform.position);
             // Each chain jump uses up one of the shell's remaining jumps and scales its damage by
-            // percent. The shell is then aimed at the first living enemy found, which can be this
-            // enemy itself.
+            // percent. The shell is then aimed at the first other living enemy found.
             shellController.GetComponent<ShellSettings>().LightMinionsDamageCount--;
             if (shellController.GetComponent<ShellSettings>().LightMinionsDamageCount <= 0)
             {
@@ -824,11 +823,11 @@ public class EnemySpawner : MonoBehaviour, IPauseable
         {
             return;
         }
+        spawningEvents.Submited = true;
         for (int i = 0; i < spawningEvents.Count; i++)
         {
             SpawnEnemy(SpawningEnemies[spawningEvents.IndexInSpawning]);
         }
-        spawningEvents.Submited = true;
     }
     #endregion
 

@@ -39,8 +39,7 @@ public class LevelButtonInfo : MonoBehaviour
     private int _maxLight;
     private string _startingText = string.Empty;
     /// <summary>
-    /// This list is never cleared before parsing. Picking the same button twice appends a second
-    /// copy of the probabilities, and LevelSettings receives this same list object.
+    /// ParseFile clears this list with the event lists, and LevelSettings receives this same list object.
     /// </summary>
     private List<float> _spawningEnemiesProbabilites = new List<float>();
     private float _timeForWin = 30;
@@ -287,6 +286,7 @@ public class LevelButtonInfo : MonoBehaviour
         _goldForEventsWhitSpawn.Clear();
         _goldForEventsWhitUpSpawnProbability.Clear();
         _upSpawnProbability.Clear();
+        _spawningEnemiesProbabilites.Clear();
         
         for (int i = 0; i < mass.Count(); i++)
         {

@@ -230,9 +230,8 @@ namespace Tests
                 + "IndexForEventsWhitSpawn;0;1:2\nCountForEventsWhitSpawn;0;;\n"
                 + "GoldForEventsWhitUpSpawnProbability;0;30\nUpSpawnProbabilityEvents;0;0:10|5||");
             info.SetLevelSettingsByThisLevel();
-            Assert.Equal(new float[] { 60, 40 }, LevelSettings.SpawningEnemiesProbabilites);
-
             info.SetLevelSettingsByThisLevel();
+            Assert.Equal(new float[] { 60, 40 }, LevelSettings.SpawningEnemiesProbabilites);
             Assert.Equal(new[] { 20, 40 }, LevelSettings.GoldForEventsWhitSpawn);
             Assert.Equal(new[] { 1, 2 }, LevelSettings.IndexForEventsWhitSpawn);
             Assert.Empty(LevelSettings.CountForEventsWhitSpawn);
@@ -265,12 +264,13 @@ namespace Tests
         public void GoldEventSpawnsItsCountOnce()
         {
             var spawner = RuleLevel.Start();
-            spawner.SpawningEvents.Add(new EnemySpawner.SpawningEvent { IndexInSpawning = 1, Count = 2, MoneyForEvents = 1000 });
-            spawner.CheckAllEvents(999);
+            spawner.SpawningEvents.Add(new EnemySpawner.SpawningEvent { IndexInSpawning = 1, Count = 2, MoneyForEvents = 1 });
+            spawner.CheckAllEvents(0);
             Assert.Empty(RuleLevel.Enemies());
 
+            // The event's own spawns bring the spawned gold past its threshold again.
             var two = new[] { "ArmoredSkeleton(Clone)", "ArmoredSkeleton(Clone)" };
-            spawner.CheckAllEvents(1000);
+            spawner.CheckAllEvents(1);
             Assert.Equal(two, RuleLevel.Enemies());
             spawner.CheckAllEvents(2000);
             Assert.Equal(two, RuleLevel.Enemies());
@@ -312,6 +312,27 @@ namespace Tests
             enemy.Armor = 30;
             enemy.TakeDamage(10);
             Assert.Equal(93, enemy.Health);
+        }
+
+        [Fact]
+        public void LevelHpPercentScalesHealth()
+        {
+            RuleLevel.Start();
+            LevelSettings.MonstersHpPercent = 120;
+            var enemy = RuleLevel.Spawn(0);
+            enemy.TakeDamage(5);
+            Assert.Equal(1, enemy.Health);
+        }
+
+        [Fact]
+        public void ChainLightningLeavesTheHitEnemyForAnother()
+        {
+            RuleLevel.Start();
+            var hit = RuleLevel.Spawn(0);
+            RuleLevel.Spawn(0).transform.position = new Vector3(2, 4.5f, 0);
+            var shell = UnityEngine.Object.Instantiate(ShellSpawner.Singleton.ShellForSpawnLight).GetComponent<ShellController>();
+            hit.LightMinions(shell, 3, 40, 0.8f);
+            Assert.True(shell.GetComponent<Rigidbody2D>().velocity.x > 0);
         }
 
         [Fact]
