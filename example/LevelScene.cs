@@ -38,6 +38,7 @@ namespace Example
             gm.QuestsInLoseMenu = QuestRows("Lose", lose);
             Btn("ButtonLoseRestart", lose, gm.RestartLevel);
             Btn("ButtonLoseMenu", lose, () => gm.LoadSceneBySplash("MainMenu"));
+            Btn("ButtonPauseGiveUp", pause, () => { Close(pause); gm.UnpauseToLose(); Show(lose); });
 
             var win = Panel("PanelWin");
             gm.WinPanel = win;
@@ -230,6 +231,8 @@ namespace Example
         static void Tutorial()
         {
             Level();
+            // The tutorial's skeletons are its own three: its spawner has no enemy kinds to spawn.
+            UnityEngine.Object.FindObjectOfType<EnemySpawner>().SpawningEnemies.Clear();
             var tutorial = Obj("TutorialManager").AddComponent<TutorialManager>();
             tutorial.FirstSkeleton = Skeleton("FirstSkeleton", 0, 2.5f, 5, 5, 5, -0.5f).gameObject;
             tutorial.SecondSkeleton = Skeleton("SecondSkeleton", -1, 4, 10, 5, 5, -0.5f).gameObject;

@@ -31,6 +31,7 @@ public class SocialController : MonoBehaviour {
 						Singleton = this;
 		} else {
 						if(!Singleton.Equals(this)){
+							Destroy (this);
 						}
 		}
 

@@ -185,8 +185,11 @@ namespace Tests
             Game.Do("wait 1", "click ButtonSignIn");
             Assert.Equal(UM_ConnectionState.CONNECTED, services.ConnectionSate);
             Assert.Equal(10L, services.Scores[CONSTANTS.LEADERBOARD_SCORE_ID]);
-            Game.Do("click ButtonSignOut");
+            Game.Do("wait 3", "click ButtonSignOut");
+            StartLevel1();
+            Game.Do("click ButtonMessageOk", "click ButtonPause", "click ButtonPauseMenu", "wait 5");
             Assert.Equal(UM_ConnectionState.DISCONNECTED, services.ConnectionSate);
+            Assert.Equal(1, Count("Im alive!"));
 
             Game.Do("click ButtonLeaderboards");
             Assert.Equal(UM_ConnectionState.CONNECTED, services.ConnectionSate);
@@ -285,6 +288,11 @@ namespace Tests
             Assert.False(PrefabController.GetNoAdsItem());
             Assert.False(PrefabController.GetTutorialCompleate());
             Assert.Equal(1, PrefabController.GetCountingStart());
+
+            // The replayed tutorial brings only its own three skeletons.
+            Game.Do("click ButtonLevel1", "click ButtonStartLevel", "wait 1", "click ButtonTutorialOk", "wait 9");
+            Assert.Equal("TutorialBase", Application.loadedLevelName);
+            Assert.Null(Game.Find("Skeleton(Clone)"));
         }
     }
 }
