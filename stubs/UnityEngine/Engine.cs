@@ -240,7 +240,6 @@ namespace UnityEngine
             public object Waiting;
             public double Until;
             public long Frame;
-            public Coroutine Handle;
         }
 
         internal static void AddTimer(MonoBehaviour target, string method, float delay)
@@ -260,10 +259,10 @@ namespace UnityEngine
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
         {
-            var routine = new Routine { Owner = owner, Body = body, Handle = new Coroutine() };
+            var routine = new Routine { Owner = owner, Body = body };
             _routines.Add(routine);
             Step(routine);
-            return routine.Handle;
+            return new Coroutine();
         }
 
         static void Step(Routine routine)
@@ -271,7 +270,6 @@ namespace UnityEngine
             if (!routine.Body.MoveNext())
             {
                 _routines.Remove(routine);
-                routine.Handle._done = true;
                 return;
             }
             routine.Frame = _frame;
@@ -291,8 +289,7 @@ namespace UnityEngine
                 }
                 if (routine.Frame >= _frame || !routine.Owner.gameObject.activeInHierarchy || routine.Until > _time + 1e-6) continue;
                 var operation = routine.Waiting as AsyncOperation;
-                var other = routine.Waiting as Coroutine;
-                if ((operation != null && !operation.isDone) || (other != null && !other._done)) continue;
+                if (operation != null && !operation.isDone) continue;
                 Step(routine);
             }
         }
@@ -378,21 +375,8 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
-                    if (!serialized || field.IsNotSerialized || field.IsInitOnly) continue;
+                    if (!field.IsPublic) continue;
                     field.SetValue(to, Remap(field.GetValue(from), map));
-                }
-            }
-        }
-
-        /// <summary>Serialized lists are never null, as after Unity's inspector.</summary>
-        internal static void EmptyLists(Component component)
-        {
-            foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-            {
-                if (field.GetValue(component) == null && field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>))
-                {
-                    field.SetValue(component, Activator.CreateInstance(field.FieldType));
                 }
             }
         }
@@ -420,12 +404,9 @@ namespace UnityEngine
             {
                 if (go._destroyed || !go.activeInHierarchy) continue;
                 var body = go.GetComponent<Rigidbody2D>();
-                if (body != null && (body.constraints & RigidbodyConstraints2D.FreezeAll) != RigidbodyConstraints2D.FreezeAll)
+                if (body != null && body.constraints != RigidbodyConstraints2D.FreezeAll)
                 {
-                    var v = body.velocity;
-                    if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
-                    if ((body.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
-                    go.transform.position += (Vector3)(v * FrameTime);
+                    go.transform.position += (Vector3)(body.velocity * FrameTime);
                 }
                 colliders.AddRange(go._components.OfType<Collider2D>().Where(c => !c._destroyed && c.enabled));
             }
@@ -441,14 +422,6 @@ namespace UnityEngine
                     if (_contacts.Contains(pair)) continue;
                     Send(a.gameObject, "OnTriggerEnter2D", b);
                     Send(b.gameObject, "OnTriggerEnter2D", a);
-                }
-            }
-            foreach (var pair in _contacts.Where(p => !touching.Contains(p)).ToList())
-            {
-                if (!pair.Item1._destroyed && !pair.Item2._destroyed)
-                {
-                    Send(pair.Item1.gameObject, "OnTriggerExit2D", pair.Item2);
-                    Send(pair.Item2.gameObject, "OnTriggerExit2D", pair.Item1);
                 }
             }
             _contacts.Clear();
@@ -489,14 +462,9 @@ namespace UnityEngine
 
     public class Coroutine
     {
-        internal bool _done;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float _seconds;
 
@@ -504,7 +472,7 @@ namespace UnityEngine
     }
 
     /// <summary>A scene load that completes a few frames after it was asked for.</summary>
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int _scene;
 

@@ -60,8 +60,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -94,7 +92,6 @@ namespace UnityEngine
                 if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);
             }
             var component = (Component)Activator.CreateInstance(type, true);
-            Engine.EmptyLists(component);
             component._gameObject = this;
             _components.Add(component);
             Engine.AwakeOne(component);
@@ -137,12 +134,11 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
+        public string tag { get { return _gameObject.tag; } }
         public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessage(methodName, options); }
     }
 
     public class Transform : Component, IEnumerable
