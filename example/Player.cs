@@ -31,7 +31,7 @@ namespace Example
         public static bool Do(string line)
         {
             var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#"))
+            if (words.Length == 0)
                 return true;
             float x = 0, y = 0;
             bool ok = words[0] switch

@@ -206,11 +206,9 @@ namespace Example
             return new Sprite { name = name };
         }
 
-        static Text Label(string name, GameObject parent, string text = "")
+        static Text Label(string name, GameObject parent)
         {
-            var label = Obj(name, parent).AddComponent<Text>();
-            label.text = text;
-            return label;
+            return Obj(name, parent).AddComponent<Text>();
         }
 
         static Image Picture(string name, GameObject parent, string sprite = null)

@@ -114,10 +114,16 @@ namespace Tests
             Do("wait 0.6");
         }
 
+        /// <summary>From the menu: picks the day and opens it through the loading scene; the start message is shown.</summary>
+        public static void Open(int day)
+        {
+            Do("click ButtonLevel" + day, "click ButtonStartLevel", "wait 1");
+        }
+
         /// <summary>From the menu: day 1 opened, its first skeleton's card closed, both skeletons shot; the win panel is up.</summary>
         public static void WinDay1(Action beforeLastHit = null)
         {
-            Do("click ButtonLevel1", "click ButtonStartLevel", "wait 1");
+            Open(1);
             Do("click ButtonMessageOk", "wait 4", "click ButtonNewEnemyOk");
             Hit();
             Do("wait 3");

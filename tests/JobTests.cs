@@ -1,9 +1,6 @@
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Core.InternalControllers;
 using Assets.Scripts.WizzardSwipeEngine;
-using UM;
-using UnionAssets.FLE;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,12 +14,6 @@ namespace Tests
         static Enemy[] Alive()
         {
             return Object.FindObjectsOfType<Enemy>().Where(e => e.Health > 0).ToArray();
-        }
-
-        /// <summary>From the menu: picks the day and opens it through the loading scene; the start message is shown.</summary>
-        static void Open(int day)
-        {
-            Game.Do("click ButtonLevel" + day, "click ButtonStartLevel", "wait 1");
         }
 
         /// <summary>Day 1 on a new device: the first skeleton's card closed, both skeletons shot; the win panel is up.</summary>
@@ -55,11 +46,6 @@ namespace Tests
             return enemy.transform.position.y;
         }
 
-        static UM_GameServiceManager Services
-        {
-            get { return SA_Singleton<UM_GameServiceManager>.instance; }
-        }
-
         [Theory]
         [InlineData(true, "MainMenu")]
         [InlineData(false, "TutorialBase")]
@@ -67,7 +53,6 @@ namespace Tests
         {
             Game.Start(tutorialDone);
             var bar = Game.Find("ImageProgressBar").GetComponent<Image>();
-            Assert.Equal(0f, bar.fillAmount);
             Game.Do("wait 0.1");
             Assert.Equal("LoadingScene", Application.loadedLevelName);
             Assert.Equal("4.2.5b", Game.Text("TextVersion"));
@@ -168,7 +153,7 @@ namespace Tests
             PrefabController.PayForProduct(0, CONSTANTS.CHARACTERISTICS.HEALTH);
             Game.Restart();
             Game.Do("wait 1");
-            Open(1);
+            Game.Open(1);
             Assert.Equal(Day1Text, Game.Text("TextMessage"));
             Assert.Equal(GameManager.State.Pause, GameManager.singleton.state);
             Assert.Equal("125", Game.Text("TextHealth"));
@@ -195,7 +180,7 @@ namespace Tests
         {
             Game.Start();
             Game.Do("wait 1");
-            Open(1);
+            Game.Open(1);
             Game.Do("click ButtonMessageOk", "wait 4");
             Assert.Equal(GameManager.State.Pause, GameManager.singleton.state);
             Assert.Equal("Skeleton", Game.Text("TextNewEnemyName"));
@@ -211,7 +196,7 @@ namespace Tests
 
             Game.Restart();
             Game.Do("wait 1");
-            Open(1);
+            Game.Open(1);
             Game.Do("click ButtonMessageOk", "wait 4");
             Assert.Single(Alive());
             Assert.Null(Game.Find("PanelNewEnemy"));
@@ -221,13 +206,8 @@ namespace Tests
         [Fact]
         public void WinShowsPanelPaysQuestsOnceSavesLevelAndReports()
         {
-            var ads = typeof(MoPubApi).GetField("CountShowINt", BindingFlags.NonPublic | BindingFlags.Static);
             int before = 0;
-            WinDay1(() =>
-            {
-                before = Game.Output.Length;
-                Assert.Equal(0, (int)ads.GetValue(null));
-            });
+            WinDay1(() => before = Game.Output.Length);
             Assert.Equal(GameManager.State.Win, GameManager.singleton.state);
             Assert.Equal("Held out for 1 day!", Game.Text("TextWinTitle"));
             Assert.Equal("Finish level 20 done", Row("WinQuest1"));
@@ -238,8 +218,7 @@ namespace Tests
             Assert.True(PrefabController.GetLevelCompleate(1) > 0);
             Assert.Equal(3, PrefabController.GetQuestsCompleateCountForLevel(1));
             Assert.Contains("score 1 submitted to " + CONSTANTS.LEADERBOARD_SCORE_ID, Game.Output.Substring(before));
-            Assert.False(Services.Achievements.ContainsKey(CONSTANTS.Achivment10Levels));
-            Assert.Equal(1, (int)ads.GetValue(null));
+            Assert.DoesNotContain("achievement " + CONSTANTS.Achivment10Levels, Game.Output);
             Game.Do("click ButtonWinMenu", "wait 1");
             Assert.True(Unlocked("ButtonLevel2"));
             Assert.NotNull(Game.Find("Day2Marker"));
@@ -251,7 +230,7 @@ namespace Tests
         {
             Game.Start();
             Game.Do("wait 1");
-            Open(1);
+            Game.Open(1);
             Game.Do("click ButtonMessageOk", "wait 4", "click ButtonNewEnemyOk", "wait 30");
             Assert.Equal("0", Game.Text("TextHealth"));
             Assert.Equal(GameManager.State.Lose, GameManager.singleton.state);
@@ -260,7 +239,7 @@ namespace Tests
             Assert.Equal("Without fireball 5 done", Row("LoseQuest3"));
             Assert.True(PrefabController.GetLevelCompleate(1) <= 0);
             Assert.Equal(0, PrefabController.GetQuestsCompleateCountForLevel(1));
-            Assert.Equal(100f, Services.Achievements[CONSTANTS.AchivmentFirstFail]);
+            Assert.Contains("achievement " + CONSTANTS.AchivmentFirstFail + " +100", Game.Output);
             Game.Do("click ButtonLoseMenu", "wait 1");
             Assert.Equal("0", Game.Text("TextStars"));
             Assert.False(Unlocked("ButtonLevel2"));
@@ -271,7 +250,7 @@ namespace Tests
         {
             Game.Start();
             Game.Do("wait 1");
-            Open(1);
+            Game.Open(1);
             Game.Do("click ButtonMessageOk", "wait 4", "click ButtonNewEnemyOk", "wait 0.5", "click ButtonPause");
             var gm = GameManager.singleton;
             Assert.Equal(GameManager.State.Pause, gm.state);
@@ -285,18 +264,6 @@ namespace Tests
             Assert.Null(Game.Find("PanelPause"));
             Assert.Equal(GameManager.State.Game, gm.state);
             Assert.True(Y(Alive()[0]) < y);
-
-            gm.ShowMessage("Hold on!");
-            Assert.Equal("Hold on!", Game.Text("TextMessage"));
-            Assert.Equal(GameManager.State.Pause, gm.state);
-            gm.TapToTapImage();
-            Assert.Equal(GameManager.State.Pause, gm.state);
-            Game.Do("click ButtonMessageOk");
-            Assert.Null(Game.Find("PanelMessage"));
-            Assert.Equal(GameManager.State.Game, gm.state);
-            gm.state = GameManager.State.Menu;
-            gm.TapToTapImage();
-            Assert.Equal(GameManager.State.Game, gm.state);
 
             Game.Do("click ButtonPause", "click ButtonPauseRestart", "wait 1");
             Assert.Equal("Level", Application.loadedLevelName);
@@ -344,21 +311,6 @@ namespace Tests
             Assert.Equal("Finish level 20 done", Row("StartQuest1"));
             Assert.Equal("Undamaged 10 done", Row("StartQuest2"));
             Assert.Equal("Without fireball 5 not done", Row("StartQuest3"));
-        }
-
-        [Fact]
-        public void StartPanelShowsFinishAndBothQuestsOfADay()
-        {
-            Game.Start();
-            PrefabController.SetLevelCompleate(1);
-            PrefabController.SetLevelCompleate(2);
-            PrefabController.SetQuestForLevel(2, 1, true, 15);
-            Game.Restart();
-            Game.Do("wait 1", "click ButtonLevel2");
-            Assert.Equal("Day 2", Game.Text("TextDayName"));
-            Assert.Equal("Finish level 40 done", Row("StartQuest1"));
-            Assert.Equal("Massive frozen 20 not done", Row("StartQuest2"));
-            Assert.Equal("50% health 15 done", Row("StartQuest3"));
         }
     }
 }

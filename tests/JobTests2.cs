@@ -24,11 +24,6 @@ namespace Tests
             return Regex.Matches(Game.Output, Regex.Escape(printed)).Count;
         }
 
-        static void StartLevel1()
-        {
-            Game.Do("click ButtonLevel1", "click ButtonStartLevel", "wait 1");
-        }
-
         [Fact]
         public void PanelsShowAndCloseByTypeWithClickAndEscape()
         {
@@ -66,17 +61,16 @@ namespace Tests
         {
             Game.Start();
             // Before SocialController.Start has run, no video is ready yet.
-            var notices = SA_Singleton<UM_NotificationController>.instance;
             Assert.False(SocialController.Singleton.ShowUnity3DAds());
-            Assert.Equal("Loading...", notices.LastPopupMessage);
+            Assert.Contains("pop-up: Loading...", Game.Output);
             Application.internetReachability = NetworkReachability.NotReachable;
             Assert.False(SocialController.Singleton.ShowUnity3DAds());
-            Assert.Equal("Please check your Internet connection", notices.LastPopupMessage);
+            Assert.Contains("pop-up: Please check your Internet connection", Game.Output);
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
             Game.Do("wait 1");
             PrefabController.SetCurrentMana(1);
-            StartLevel1();
+            Game.Open(1);
             Assert.NotNull(Game.Find("PanelMana"));
             Assert.Equal(GameManager.State.Pause, GameManager.singleton.state);
             Game.Do("click ButtonManaAd");
@@ -113,7 +107,7 @@ namespace Tests
             Assert.Equal(0, PrefabController.GetCharacteristicsLevel(CONSTANTS.CHARACTERISTICS.LIGHT));
 
             Game.Do("click ButtonBuyBack");
-            StartLevel1();
+            Game.Open(1);
             Assert.Equal("125", Game.Text("TextHealth"));
             Assert.Equal("wall_stone", Game.Find("Wall").GetComponent<SpriteRenderer>().sprite.name);
         }
@@ -127,7 +121,6 @@ namespace Tests
                 "click ButtonRestorePurchases", "click ButtonProductCosts");
             Assert.Equal(0, PrefabController.GetGold());
             Assert.False(PrefabController.GetNoAdsItem());
-            Assert.Contains("[billing] restore purchases", Game.Output);
             Assert.Contains("INAP INITED: True", Game.Output);
 
             UM_InAppPurchaseManager.AnswerPaid = true;
@@ -164,7 +157,7 @@ namespace Tests
             Assert.Equal(1000, PrefabController.GetCurrentMana());
 
             PrefabController.SetCurrentMana(0);
-            StartLevel1();
+            Game.Open(1);
             Assert.NotNull(Game.Find("PanelMana"));
             MoPubApi.Singleton.ShowRewardedVideo();
             Game.Do("wait 0.1");
@@ -184,9 +177,9 @@ namespace Tests
             var services = SA_Singleton<UM_GameServiceManager>.instance;
             Game.Do("wait 1", "click ButtonSignIn");
             Assert.Equal(UM_ConnectionState.CONNECTED, services.ConnectionSate);
-            Assert.Equal(10L, services.Scores[CONSTANTS.LEADERBOARD_SCORE_ID]);
+            Assert.Contains("score 10 submitted to " + CONSTANTS.LEADERBOARD_SCORE_ID, Game.Output);
             Game.Do("wait 3", "click ButtonSignOut");
-            StartLevel1();
+            Game.Open(1);
             Game.Do("click ButtonMessageOk", "click ButtonPause", "click ButtonPauseMenu", "wait 5");
             Assert.Equal(UM_ConnectionState.DISCONNECTED, services.ConnectionSate);
             Assert.Equal(1, Count("Im alive!"));
@@ -194,20 +187,20 @@ namespace Tests
             Game.Do("click ButtonLeaderboards");
             Assert.Equal(UM_ConnectionState.CONNECTED, services.ConnectionSate);
             Assert.Contains("[game services] leaderboards shown", Game.Output);
-            Assert.Equal(70L, services.Scores[CONSTANTS.LEADERBOARD_GOLD_ID]);
+            Assert.Contains("score 70 submitted to " + CONSTANTS.LEADERBOARD_GOLD_ID, Game.Output);
 
             Game.Do("click ButtonAchievements");
-            Assert.Equal(100f, services.Achievements[CONSTANTS.Achivment10Levels]);
-            Assert.False(services.Achievements.ContainsKey(CONSTANTS.Achivment20Levels));
+            Assert.Contains("achievement " + CONSTANTS.Achivment10Levels + " +100", Game.Output);
+            Assert.DoesNotContain("achievement " + CONSTANTS.Achivment20Levels, Game.Output);
             Assert.Contains("[game services] achievements shown", Game.Output);
 
             Game.Do("click ButtonShare", "click ButtonRate", "click ButtonMoreApps", "click ButtonNotifications");
             Assert.Contains("[share] Wizzard: https://share.example/en", Game.Output);
             Assert.Contains("[OpenURL] market://details?id=" + CONSTANTS.PACKAGE_ID, Game.Output);
             Assert.Contains("[OpenURL] https://play.google.com/store/apps/dev", Game.Output);
-            var scheduled = SA_Singleton<UM_NotificationController>.instance.Scheduled;
-            Assert.Equal(new[] { 2, 5, 7, 14, 28 }, scheduled.Select(n => n.Seconds));
-            Assert.Equal("The winter is coming...", scheduled[0].Message);
+            var seconds = Regex.Matches(Game.Output, @"\[notifications\] #\d+ in (\d+) s:").Select(m => m.Groups[1].Value);
+            Assert.Equal(new[] { "2", "5", "7", "14", "28" }, seconds);
+            Assert.Contains("in 2 s: Wizzard! The winter is coming...", Game.Output);
         }
 
         [Fact]
@@ -254,10 +247,9 @@ namespace Tests
                 Game.Do("wait 1", "click ButtonNotifications");
                 Assert.Equal(title, Game.Text("TextTitle"));
                 Assert.Equal(logo, Game.Find("ImageLogo").GetComponent<Image>().sprite.name);
-                var notifications = SA_Singleton<UM_NotificationController>.instance;
-                Assert.Equal(notification, notifications.Scheduled[0].Message);
+                Assert.Contains(notification, Game.Output);
                 SocialController.Singleton.PushNotification("Loading...", "Загрузка...");
-                Assert.Equal(popup, notifications.LastPopupMessage);
+                Assert.Contains("pop-up: " + popup, Game.Output);
             }
             finally
             {

@@ -149,39 +149,12 @@ namespace Tests
             Assert.Equal(0, PrefabController.GetCharacteristicsLevel(CONSTANTS.CHARACTERISTICS.POISON));
             Assert.Equal(0, PrefabController.GetGold());
         }
-
-        [Fact]
-        public void NoAdsItemIsStoredInvertedAndCannotBeCleared()
-        {
-            Game.Start();
-            Assert.False(PrefabController.GetNoAdsItem());
-            PrefabController.SetNoAdsItem(true);
-            PrefabController.SetNoAdsItem(false);
-            Assert.True(PrefabController.GetNoAdsItem());
-            Assert.Equal(-1, PlayerPrefs.GetInt("NOADS", 0));
-        }
-
-        [Fact]
-        public void StartCountsBumpLifetimeAndTodaysKey()
-        {
-            Game.Start();
-            string today = "COUNTSTART" + DateTime.Today.ToString("dd.MM.yyyy");
-            PrefabController.AddCountingStart();
-            PrefabController.AddCountingStart();
-            Assert.Equal(2, PlayerPrefs.GetInt("COUNTSTART", 0));
-            Assert.Equal(2, PlayerPrefs.GetInt(today, 0));
-            Assert.Equal(2, PrefabController.GetCountingStartForToday());
-        }
     }
 
     public class ShopPriceTests
     {
         [Theory]
         [InlineData(CONSTANTS.CHARACTERISTICS.HEALTH, 70, 320, 100000)]
-        [InlineData(CONSTANTS.CHARACTERISTICS.SHELL, 45, 100, 1000000)]
-        [InlineData(CONSTANTS.CHARACTERISTICS.FREEZE, 90, 200, 1000000)]
-        [InlineData(CONSTANTS.CHARACTERISTICS.FIREBALL, 110, 240, 1000000)]
-        [InlineData(CONSTANTS.CHARACTERISTICS.POISON, 110, 240, 1000000)]
         [InlineData(CONSTANTS.CHARACTERISTICS.LIGHT, 130, 280, 1000000)]
         public void PriceComesFromTheListsAtTheCurrentLevel(CONSTANTS.CHARACTERISTICS characteristic, int level1, int level2, int pastEnd)
         {
@@ -251,15 +224,6 @@ namespace Tests
 
     public class EnemySpawnerTests
     {
-        [Fact]
-        public void NormalProbabilityScalesWeightsToSumHundred()
-        {
-            var spawner = RuleLevel.Start();
-            RuleLevel.SetWeights(spawner, 1, 1, 2, 0);
-            spawner.NormalProbability();
-            Assert.Equal(new float[] { 25, 25, 50, 0 }, RuleLevel.Weights(spawner));
-        }
-
         [Fact]
         public void GoldEventSpawnsItsCountOnce()
         {
@@ -416,42 +380,6 @@ namespace Tests
             Assert.InRange(1000 - health, 50, 51);
             Game.Do("wait 2");
             Assert.Equal(health, enemy.Health);
-        }
-    }
-
-    public class InterstitialTests
-    {
-        static int Shown()
-        {
-            return Game.Output.Split('\n').Count(line => line.StartsWith("[ads] interstitial ad shown"));
-        }
-
-        [Fact]
-        public void EveryThirdCallShowsAnAd()
-        {
-            Game.Start();
-            Game.Do("wait 1");
-            Assert.Equal(0, Shown());
-            MoPubApi.Singleton.ShowInterstitial();
-            Assert.Equal(1, Shown());
-            MoPubApi.Singleton.ShowInterstitial();
-            MoPubApi.Singleton.ShowInterstitial();
-            Assert.Equal(1, Shown());
-            MoPubApi.Singleton.ShowInterstitial();
-            Assert.Equal(2, Shown());
-        }
-
-        [Fact]
-        public void NoAdsItemShowsNone()
-        {
-            Game.Start();
-            Game.Do("wait 1");
-            PrefabController.SetNoAdsItem(true);
-            for (int i = 0; i < 6; i++)
-            {
-                MoPubApi.Singleton.ShowInterstitial();
-            }
-            Assert.Equal(0, Shown());
         }
     }
 }

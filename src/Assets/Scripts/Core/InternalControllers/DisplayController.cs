@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Core.InternalControllers
 {
     /// <summary>
-    /// Shows a panel at once, in view, and hides it. With blackout, a background of the given colour
+    /// Shows a panel at once and hides it. With blackout, a background of the given colour
     /// ("Blackout", beside the panel) is shown behind it and hidden with it. Nothing is animated.
     /// </summary>
     public class DisplayController
@@ -39,11 +38,6 @@ namespace Assets.Scripts.Core.InternalControllers
             }
 
             panel.SetActive(true);
-            RectTransform rectTransform = panel.GetComponent<RectTransform>();
-            if (rectTransform != null)
-            {
-                rectTransform.anchoredPosition = Vector2.zero;
-            }
         }
 
         public void ClosePanel(bool blackout, Color backgroundColor, GameObject panel)
@@ -58,8 +52,7 @@ namespace Assets.Scripts.Core.InternalControllers
         }
 
         /// <summary>
-        /// One background per panel, made on first use under the panel's parent. Entries of
-        /// destroyed panels (an earlier scene's) are dropped.
+        /// One background per panel, made on first use under the panel's parent.
         /// </summary>
         private GameObject getBlackout(GameObject panel)
         {
@@ -67,11 +60,6 @@ namespace Assets.Scripts.Core.InternalControllers
             if (_blackouts.TryGetValue(panel, out background) && background != null)
             {
                 return background;
-            }
-
-            foreach (GameObject destroyed in _blackouts.Keys.Where(p => p == null).ToList())
-            {
-                _blackouts.Remove(destroyed);
             }
 
             background = new GameObject("Blackout");
