@@ -39,7 +39,8 @@ public class LevelButtonInfo : MonoBehaviour
     private int _maxLight;
     private string _startingText = string.Empty;
     /// <summary>
-    /// ParseFile clears this list with the event lists, and LevelSettings receives this same list object.
+    /// ParseFile clears this list with the event lists, and LevelSettings receives this same list
+    /// object.
     /// </summary>
     private List<float> _spawningEnemiesProbabilites = new List<float>();
     private float _timeForWin = 30;

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: physics, rendering, sound and animation components, assets,
 // enums and inspector attributes. Nothing is drawn and nothing is heard.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,8 +12,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         internal Rigidbody2D Body()
         {
             for (var t = transform; t != null; t = t.parent)
@@ -27,8 +24,7 @@ namespace UnityEngine
 
         internal Vector2 Center()
         {
-            Vector3 scale = transform.lossyScale;
-            return (Vector2)transform.position + new Vector2(offset.x * scale.x, offset.y * scale.y);
+            return transform.position;
         }
 
         internal virtual Vector2 HalfSize() { return Vector2.zero; }
@@ -96,15 +92,13 @@ namespace UnityEngine
         public void Stop() { _until = -1; }
     }
 
-    /// <summary>Keeps its parameters and speed; animates nothing.</summary>
+    /// <summary>Keeps its speed; animates nothing.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-
         public float speed = 1f;
 
-        public void SetBool(string name, bool value) { _parameters[name] = value; }
-        public void SetInteger(string name, int value) { _parameters[name] = value; }
+        public void SetBool(string name, bool value) { }
+        public void SetInteger(string name, int value) { }
         public void Stop() { }
     }
 
