@@ -103,6 +103,7 @@ public class Enemy : MonoBehaviour, IPauseable
     {
         if (_freeze || _pause)
         {
+            Invoke("Teleport", TimeForTeleport);
             return;
         }
 
@@ -118,8 +119,8 @@ public class Enemy : MonoBehaviour, IPauseable
             Invoke("InvokeSetTeleportFalse", 1.3f);
         }
         // Teleport reschedules itself whether or not Teleportation is set, so the loop keeps
-        // running after a wall or water turns teleporting off. It stops only while frozen or
-        // paused.
+        // running after a wall or water turns teleporting off. While frozen or paused it only
+        // reschedules.
         Invoke("Teleport", TimeForTeleport);
     }
 
@@ -178,8 +179,8 @@ public class Enemy : MonoBehaviour, IPauseable
 
     public void ChangeSide()
     {
-        // Returning while frozen or paused also ends the zig-zag loop; nothing shown restarts it.
-        if (_freeze || _pause) { return; }
+        // While frozen or paused the side is kept and the loop only reschedules.
+        if (_freeze || _pause) { Invoke("ChangeSide", TimeForRandomSide); return; }
         if (RandomSide)
         {
             SideRandomMove *= -1;
@@ -294,7 +295,8 @@ public class Enemy : MonoBehaviour, IPauseable
         {
             return;
         }
-        if (damage <= 0)
+        // A dying enemy (its collider is off) takes no more damage, so its death runs once.
+        if (damage <= 0 || !GetComponent<CircleCollider2D>().enabled)
         {
             return;
         }
@@ -394,7 +396,7 @@ public class Enemy : MonoBehaviour, IPauseable
         {
             GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
             _animator.speed = 0;
-            GetComponent<SpriteRenderer>().color = new Color(0, 191, 255);
+            GetComponent<SpriteRenderer>().color = new Color(0, 191f / 255, 1);
         }
         else
         {
@@ -447,11 +449,14 @@ public class Enemy : MonoBehaviour, IPauseable
     void EditPoisonFalse()
     {
         _animator.speed = 1;
-        ConstantDownSpeed = _startConstantDownSpeed;
+        // An enemy stopped at the wall, dying or walking to a bridge keeps its zero down speed.
+        if (ConstantDownSpeed != 0)
+        {
+            ConstantDownSpeed = _startConstantDownSpeed;
+        }
         if (!_freeze)
         {
             GetComponent<SpriteRenderer>().color = Color.white;
-            ConstantDownSpeed = _startConstantDownSpeed;
             SetVelocity();
         }
     }
@@ -496,8 +501,11 @@ public class Enemy : MonoBehaviour, IPauseable
 
     public void FreezeArea(float area, float duration)
     {
-        _audioSource.clip = IceBodySound;
-        _audioSource.Play();
+        if (area > 0)
+        {
+            _audioSource.clip = IceBodySound;
+            _audioSource.Play();
+        }
         // Starts at 1 for the hit enemy; enemies in range, this one included, are counted again,
         // so the stack achievement can be reached with one fewer enemy than the threshold.
         int counter = 1;
@@ -518,8 +526,11 @@ public class Enemy : MonoBehaviour, IPauseable
 
     public void PoisonArea(float area, float duration, int damage, float slowly)
     {
-        _audioSource.clip = PoisonBodySound;
-        _audioSource.Play();
+        if (area > 0)
+        {
+            _audioSource.clip = PoisonBodySound;
+            _audioSource.Play();
+        }
         int counter = 1;
         var monsters = GameObject.FindGameObjectsWithTag("Enemy");
         foreach (var item in monsters)

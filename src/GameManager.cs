@@ -251,9 +251,9 @@ public class GameManager : MonoBehaviour
 		}
 		// Any call clears the no-damage quest, even one with zero damage.
 		AchivmentNoDamageOnLevel = false;
-		// Health at or below 50 fails the quest, whatever the maximum is. For example, 150 max
-		// health dropping to 50 still fails it.
-		if (_currentHealth <= 50)
+		// Losing 50 health or more fails the quest. For example, 150 max health dropping to 100
+		// fails it.
+		if (_currentHealth <= _maxHealth - 50)
 		{
 			AchivmentNoLose50Hp = false;
 		}
@@ -306,6 +306,7 @@ public class GameManager : MonoBehaviour
         //Парсинг количества времени и монет 
         TimeForWin = LevelSettings.TimeForWin;
         MoneyForWin = LevelSettings.MoneyForWin;
+        _levelCurrent = LevelSettings.LevelId;
 
 
         //Парсинг настроек типов противников для спавнера
@@ -470,12 +471,9 @@ public class GameManager : MonoBehaviour
 	
 	public void ViewAdsForMana()
 	{
-		// Whether mana is granted depends only on the return value of ShowUnity3DAds.
-		if (SocialController.Singleton.ShowUnity3DAds())
-		{
-			AdsViewing();
-		}
-		else
+		// The ad's result tells AdsViewing whether it was watched to the end; with no ad shown
+		// nothing is granted.
+		if (!SocialController.Singleton.ShowUnity3DAds(AdsViewing))
 		{
 			AdsViewing(false);
 		}

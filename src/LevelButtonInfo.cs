@@ -270,15 +270,12 @@ public class LevelButtonInfo : MonoBehaviour
                 string_ = "";
                 foreach (string line in System.IO.File.ReadAllLines(apkPath + "WizzardLevels.csv"))
                 {
-                    // ReadAllLines removes the line breaks and they are not added back, so the
-                    // split below finds no rows in this text.
-                    string_ += line;
+                    string_ += line + "\n";
                 }
             }
         }
-        // Rows are split on Environment.NewLine. Files whose line endings differ from the
-        // platform's end up as a single row, or as rows with a stray '\r' in them.
-        var mass = string_.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+        // Rows are split on either line ending, whatever the platform's.
+        var mass = string_.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
         // The static event lists are emptied before being filled again, so each parse only holds
         // this level's values.
@@ -518,9 +515,8 @@ public class LevelButtonInfo : MonoBehaviour
                     }
                 case "IntervalForSpawnEnemy":
                     {
-                        // float.Parse uses the current culture, so the decimal separator the sheet
-                        // must use depends on device locale.
-                        _intervalForSpawnEnemy = float.Parse(mass2[LevelId + 1]);
+                        // The sheet's decimal separator is '.', whatever the device locale.
+                        _intervalForSpawnEnemy = float.Parse(mass2[LevelId + 1], System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     }
                 case "":

@@ -30,6 +30,7 @@ public class MoPubApi : MonoBehaviour
 		else if(!Singleton.Equals(this))
 		{
 			Destroy (this);
+			return;
 		}
 
 		// Keeps the controller alive across scene loads.

@@ -43,7 +43,7 @@ public class ShellController : MonoBehaviour, IPauseable
         GameObject.Find("LightRender").GetComponent<UILineRenderer>().Clear(1);
     }
 
-    void FixedUpdate()
+    void Update()
     {
         // Only the shell marked active reacts to input, and nothing moves while paused, lost or
         // won.

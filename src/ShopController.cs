@@ -127,8 +127,9 @@ public class ShopController : MonoBehaviour {
             }
         }
 
-        // Short-circuit: PayForItem is only reached when the balance already covers the price.
-        if(PrefabController.GetGold() >= gold && PrefabController.PayForItem(gold))
+        // Short-circuit: PayForItem is only reached for a known potion whose price the balance
+        // already covers.
+        if(mana > 0 && PrefabController.GetGold() >= gold && PrefabController.PayForItem(gold))
         {
             AddMana(mana);
 

@@ -32,15 +32,22 @@ public class SocialController : MonoBehaviour {
 		} else {
 						if(!Singleton.Equals(this)){
 							Destroy (this);
+							return;
 						}
 		}
 
 		DontDestroyOnLoad (this);
 	}
 
-	public bool ShowUnity3DAds(){
+	public bool ShowUnity3DAds(Action<bool> onResult = null){
 		if (UnityEngine.Advertisements.Advertisement.isReady("rewardedVideoZone")) {
-			UnityEngine.Advertisements.Advertisement.Show("rewardedVideoZone");	
+			UnityEngine.Advertisements.Advertisement.Show("rewardedVideoZone", new UnityEngine.Advertisements.ShowOptions {
+				resultCallback = result => {
+					if (onResult != null) {
+						onResult(result == UnityEngine.Advertisements.ShowResult.Finished);
+					}
+				}
+			});
 			return true;
 		}else{
 			if (InternetController.Initiates.InternetConnetionAvaliable()) {
@@ -170,8 +177,13 @@ public class SocialController : MonoBehaviour {
 	public void ViewAdsForMana(){
 		
 			if (UnityEngine.Advertisements.Advertisement.isReady("rewardedVideoZone")) {
-			UnityEngine.Advertisements.Advertisement.Show("rewardedVideoZone");	
-			PrefabController.IncrementCurrentMana(500);
+			UnityEngine.Advertisements.Advertisement.Show("rewardedVideoZone", new UnityEngine.Advertisements.ShowOptions {
+				resultCallback = result => {
+					if (result == UnityEngine.Advertisements.ShowResult.Finished) {
+						PrefabController.IncrementCurrentMana(500);
+					}
+				}
+			});
 			}else{
 				if (InternetController.Initiates.InternetConnetionAvaliable()) {
 					PushNotification("Loading...","Загрузка...");

@@ -73,7 +73,7 @@ public class TutorialManager : MonoBehaviour {
             TextViewMessage.text = "Kill last skeleton!";
             PanelsManager.Singlethon.Show(MessagePanel);
 
-            SecondSkeleton.GetComponent<Enemy>().Health = 15;
+            FinishSkeletons.GetComponent<Enemy>().Health = 15;
 
 
             FinishSkeletons.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;

@@ -79,9 +79,11 @@ namespace Tests
             Game.Hit("SecondSkeleton");
             Game.Hit("SecondSkeleton");
             Assert.Equal("Kill last skeleton!", Game.Text("TextTutorialMessage"));
-            Game.Do("click ButtonTutorialOk", "wait 0.5");
+            Assert.Equal(15, Game.Find("LastSkeleton").GetComponent<Enemy>().Health);
+            Game.Do("wait 1.5", "click ButtonTutorialOk", "wait 0.5");
             Assert.True(Game.Find("LastSkeleton").transform.position.y < 4f);
             Assert.False(PrefabController.GetTutorialCompleate());
+            Game.Hit("LastSkeleton");
             Game.Hit("LastSkeleton");
             Game.Hit("LastSkeleton");
             Assert.Equal("You win!", Game.Text("TextTutorialMessage"));
@@ -223,6 +225,19 @@ namespace Tests
             Assert.True(Unlocked("ButtonLevel2"));
             Assert.NotNull(Game.Find("Day2Marker"));
             Assert.Equal("3", Game.Text("TextStars"));
+        }
+
+        [Fact]
+        public void WinRunsOnceWhilePoisonGoesOnHittingTheDeadEnemy()
+        {
+            int before = 0;
+            WinDay1(() =>
+            {
+                before = Game.Output.Length;
+                var last = UnityEngine.Object.FindObjectsOfType<Enemy>().First(e => e.Health > 0);
+                last.StartCoroutine(last.Poison(1, 1, 1));
+            });
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(Game.Output.Substring(before), "score 1 submitted"));
         }
 
         [Fact]

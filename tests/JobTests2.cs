@@ -73,6 +73,12 @@ namespace Tests
             Game.Open(1);
             Assert.NotNull(Game.Find("PanelMana"));
             Assert.Equal(GameManager.State.Pause, GameManager.singleton.state);
+            UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Skipped;
+            Game.Do("click ButtonManaAd");
+            SocialController.Singleton.ViewAdsForMana();
+            Assert.NotNull(Game.Find("PanelMana"));
+            Assert.Equal(1, PrefabController.GetCurrentMana());
+            UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Finished;
             Game.Do("click ButtonManaAd");
             Assert.Null(Game.Find("PanelMana"));
             Assert.Equal("501", Game.Text("TextMana"));
@@ -183,6 +189,7 @@ namespace Tests
             Game.Do("click ButtonMessageOk", "click ButtonPause", "click ButtonPauseMenu", "wait 5");
             Assert.Equal(UM_ConnectionState.DISCONNECTED, services.ConnectionSate);
             Assert.Equal(1, Count("Im alive!"));
+            Assert.Single(Engine.SceneObjects, o => o.name == "SocialController");
 
             Game.Do("click ButtonLeaderboards");
             Assert.Equal(UM_ConnectionState.CONNECTED, services.ConnectionSate);

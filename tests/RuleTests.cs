@@ -215,6 +215,22 @@ namespace Tests
         }
 
         [Fact]
+        public void IntervalReadsAPointWhateverTheLocale()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Button(1, "IntervalForSpawnEnemy;4;2.5").SetLevelSettingsByThisLevel();
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(2.5f, LevelSettings.IntervalForSpawnEnemy);
+        }
+
+        [Fact]
         public void RowTooShortForTheLevelThrows()
         {
             var info = Button(2, "LevelID;0;1;2\nMaxFreeze;3;4");
@@ -331,6 +347,59 @@ namespace Tests
             enemy.TakeDamage(1);
             Assert.Equal(10, PrefabController.GetGold());
             Assert.Equal(10, GameManager.singleton.GetCurrentMoney());
+        }
+
+        [Fact]
+        public void HitSoundFollowsTheShell()
+        {
+            RuleLevel.Start();
+            var enemy = RuleLevel.Spawn(0);
+            enemy.Health = 100;
+            enemy.SimpleBodySound = new AudioClip();
+            enemy.IceBodySound = new AudioClip();
+            enemy.PoisonBodySound = new AudioClip();
+            foreach (var prefab in new[] { ShellSpawner.Singleton.ShellForSpawnSimple, ShellSpawner.Singleton.ShellForSpawnLight })
+            {
+                UnityEngine.Object.Instantiate(prefab).transform.position = enemy.transform.position;
+                Game.Do("wait 0.04");
+            }
+            Assert.Same(enemy.SimpleBodySound, enemy.GetComponent<AudioSource>().clip);
+        }
+
+        [Fact]
+        public void PoisonEndLeavesAnEnemyAtTheWallOrDyingStill()
+        {
+            RuleLevel.Start();
+            var atWall = RuleLevel.Spawn(0);
+            atWall.Health = 1000;
+            atWall.transform.position = new Vector3(0, -3, 0);
+            var dying = RuleLevel.Spawn(0);
+            Game.Do("wait 0.1");
+            atWall.StartCoroutine(atWall.Poison(0.5f, 1, 0.5f));
+            dying.StartCoroutine(dying.Poison(0.5f, 5, 0.5f));
+            Game.Do("wait 1");
+            Assert.Equal(Vector2.zero, atWall.GetComponent<Rigidbody2D>().velocity);
+            Assert.Equal(Vector2.zero, dying.GetComponent<Rigidbody2D>().velocity);
+        }
+
+        [Fact]
+        public void TeleportAndSideStepsGoOnAfterAPause()
+        {
+            RuleLevel.Start();
+            var runner = RuleLevel.Spawn(2);
+            var mage = RuleLevel.Spawn(3);
+            GameManager.singleton.Pause();
+            Game.Do("wait 3.5");
+            GameManager.singleton.Continue();
+            float x = mage.transform.position.x;
+            var sides = new HashSet<float>();
+            for (int i = 0; i < 45; i++)
+            {
+                Game.Do("wait 0.1");
+                sides.Add(runner.SideRandomMove);
+            }
+            Assert.NotEqual(x, mage.transform.position.x);
+            Assert.Equal(2, sides.Count);
         }
 
         [Fact]
