@@ -163,7 +163,8 @@ public class Enemy : MonoBehaviour, IPauseable
 
     public void SetVelocity()
     {
-        if (_rigidbody2D == null)
+        // Nothing moves while paused, lost or won; OnPlayGame sets the velocity again.
+        if (_rigidbody2D == null || !InGame())
         {
             return;
         }

@@ -383,6 +383,21 @@ namespace Tests
         }
 
         [Fact]
+        public void FreezeEndingInAPauseLeavesTheEnemyStillUntilPlay()
+        {
+            RuleLevel.Start();
+            var enemy = RuleLevel.Spawn(0);
+            enemy.StartCoroutine(enemy.Freeze(1));
+            GameManager.singleton.Pause();
+            float y = enemy.transform.position.y;
+            Game.Do("wait 2");
+            Assert.Equal(y, enemy.transform.position.y);
+            GameManager.singleton.Continue();
+            Game.Do("wait 0.2");
+            Assert.True(enemy.transform.position.y < y);
+        }
+
+        [Fact]
         public void TeleportAndSideStepsGoOnAfterAPause()
         {
             RuleLevel.Start();
