@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Assets.Scripts.Core.InternalControllers;
 using Assets.Scripts.WizzardSwipeEngine;
 using UnityEngine;
@@ -237,7 +238,7 @@ namespace Tests
                 var last = UnityEngine.Object.FindObjectsOfType<Enemy>().First(e => e.Health > 0);
                 last.StartCoroutine(last.Poison(1, 1, 1));
             });
-            Assert.Single(System.Text.RegularExpressions.Regex.Matches(Game.Output.Substring(before), "score 1 submitted"));
+            Assert.Single(Regex.Matches(Game.Output.Substring(before), "score 1 submitted"));
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using Assets.Scripts.Core.InternalControllers;
 using UM;
 using UnionAssets.FLE;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -73,12 +74,12 @@ namespace Tests
             Game.Open(1);
             Assert.NotNull(Game.Find("PanelMana"));
             Assert.Equal(GameManager.State.Pause, GameManager.singleton.state);
-            UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Skipped;
+            Advertisement.Result = ShowResult.Skipped;
             Game.Do("click ButtonManaAd");
             SocialController.Singleton.ViewAdsForMana();
             Assert.NotNull(Game.Find("PanelMana"));
             Assert.Equal(1, PrefabController.GetCurrentMana());
-            UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Finished;
+            Advertisement.Result = ShowResult.Finished;
             Game.Do("click ButtonManaAd");
             Assert.Null(Game.Find("PanelMana"));
             Assert.Equal("501", Game.Text("TextMana"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Core.InternalControllers;
 using Assets.Scripts.WizzardSwipeEngine;
@@ -217,15 +218,15 @@ namespace Tests
         [Fact]
         public void IntervalReadsAPointWhateverTheLocale()
         {
-            var culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 Button(1, "IntervalForSpawnEnemy;4;2.5").SetLevelSettingsByThisLevel();
             }
             finally
             {
-                System.Globalization.CultureInfo.CurrentCulture = culture;
+                CultureInfo.CurrentCulture = culture;
             }
             Assert.Equal(2.5f, LevelSettings.IntervalForSpawnEnemy);
         }
