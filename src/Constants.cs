@@ -79,7 +79,7 @@ public static class CONSTANTS{
 	public const string TimeForWin = "TimeForWin";
 	public const string MoneyForWin = "MoneyForWin";
 	public const string Ground = "Ground";
-	public const string InterbalForSpawnEnemy = "IntervalForSpawnEnemy";
+	public const string IntervalForSpawnEnemy = "IntervalForSpawnEnemy";
 	public const string GoldForEventsWhitUpSpawnProbability = "GoldForEventsWhitUpSpawnProbability";
 	public const string UpSpawnProbability = "UpSpawnProbabilityEvents";
 	public const string GoldForEventsWhitSpawn = "GoldForEventsWhitSpawn";

@@ -847,7 +847,7 @@ public class GameManager : MonoBehaviour
 		int questCount = 0;
 		
 		List<string> TextQuests = new List<string>();
-		TextQuests.Add("Finish level");
+		TextQuests.Add(CONSTANTS.ActiveAchivmentMissionCompleateAbout);
 		
 		var TextQuestsMoney = new List<string>();
 		TextQuestsMoney.Add(string.Empty + LevelSettings.MoneyForWin);
@@ -861,7 +861,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentDamageEnemyOnStack - массовый урон
 		if (LevelSettings.ActiveAchivmentDamageEnemyOnStack)
 		{
-			TextQuests.Add("Massive damage");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentDamageEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentDamageEnemyOnStack;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentDamageEnemyOnStack, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -872,7 +872,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentFreezeEnemyOnStack - заморозить группу врагов
 		if (LevelSettings.ActiveAchivmentFreezeEnemyOnStack)
 		{
-			TextQuests.Add("Massive frozen");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentFreezeEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentFreezeEnemyOnStack;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentFreezeEnemyOnStack, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -882,7 +882,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoDamageOnLevel - пройти уровень без урона
 		if (LevelSettings.ActiveAchivmentNoDamageOnLevel)
 		{
-			TextQuests.Add("Undamaged");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoDamageOnLevelAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoDamageOnLevel;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentNoDamageOnLevel, currentMoneyQuest );
@@ -893,7 +893,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoLose50Hp - потерять не более 50 жизней
 		if (LevelSettings.ActiveAchivmentNoLose50Hp)
 		{
-			TextQuests.Add("50% health");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoLose50HpAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoLose50Hp;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentNoLose50Hp, currentMoneyQuest );
@@ -904,7 +904,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoMissSpells - не промахнуться ни разу магией
 		if (LevelSettings.ActiveAchivmentNoMissSpells)
 		{
-			TextQuests.Add("No miss spell");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoMissSpellsAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoMissSpells;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentNoMissSpells, currentMoneyQuest );
@@ -915,7 +915,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentPoisonEnemyOnStack - массовый урон ядо.огнём
 		if (LevelSettings.ActiveAchivmentPoisonEnemyOnStack)
 		{
-			TextQuests.Add("Massive poison");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentPoisonEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentPoisonEnemyOnStack;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentPoisonEnemyOnStack, currentMoneyQuest );
@@ -926,7 +926,7 @@ public class GameManager : MonoBehaviour
 		//NoUseFireball - пройти уровень без огне шара
 		if (LevelSettings.ActiveNoUseFireball)
 		{
-			TextQuests.Add("Without fireball");
+			TextQuests.Add(CONSTANTS.ActiveNoUseFireballAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseFireball;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUseFireball, currentMoneyQuest );
@@ -937,7 +937,7 @@ public class GameManager : MonoBehaviour
 		//NoUseFreeze - пройти уровень без заморозки
 		if (LevelSettings.ActiveNoUseFreeze)
 		{
-			TextQuests.Add("Without frozen");
+			TextQuests.Add(CONSTANTS.ActiveNoUseFreezeAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseFreeze;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUseFreeze, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -948,7 +948,7 @@ public class GameManager : MonoBehaviour
 		//NoUseLight - пройти уровень без освещения
 		if (LevelSettings.ActiveNoUseLight)
 		{
-			TextQuests.Add("Without lighting");
+			TextQuests.Add(CONSTANTS.ActiveNoUseLightAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseLight;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUseLight, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -959,7 +959,7 @@ public class GameManager : MonoBehaviour
 		//NoUsePoison - пройти уровень без яда
 		if (LevelSettings.ActiveNoUsePoison)
 		{
-			TextQuests.Add("Without poison");
+			TextQuests.Add(CONSTANTS.ActiveNoUsePoisonAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUsePoison;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUsePoison, currentMoneyQuest );
@@ -983,7 +983,7 @@ public class GameManager : MonoBehaviour
 		int questCount = 0;
 		
 		List<string> TextQuests = new List<string>();
-		TextQuests.Add("Finish level");
+		TextQuests.Add(CONSTANTS.ActiveAchivmentMissionCompleateAbout);
 		
 		var TextQuestsMoney = new List<string>();
 		TextQuestsMoney.Add(string.Empty + LevelSettings.MoneyForWin);
@@ -1005,7 +1005,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentDamageEnemyOnStack - массовый урон
 		if (LevelSettings.ActiveAchivmentDamageEnemyOnStack)
 		{
-			TextQuests.Add("Massive damage");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentDamageEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentDamageEnemyOnStack;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(AchivmentDamageEnemyOnStack);
@@ -1015,7 +1015,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentFreezeEnemyOnStack - заморозить группу врагов
 		if (LevelSettings.ActiveAchivmentFreezeEnemyOnStack)
 		{
-			TextQuests.Add("Massive frozen");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentFreezeEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentFreezeEnemyOnStack;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(AchivmentFreezeEnemyOnStack);
@@ -1024,7 +1024,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoDamageOnLevel - пройти уровень без урона
 		if (LevelSettings.ActiveAchivmentNoDamageOnLevel)
 		{
-			TextQuests.Add("Undamaged");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoDamageOnLevelAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoDamageOnLevel;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(AchivmentNoDamageOnLevel);
@@ -1034,7 +1034,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoLose50Hp - потерять не более 50 жизней
 		if (LevelSettings.ActiveAchivmentNoLose50Hp)
 		{
-			TextQuests.Add("50% health");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoLose50HpAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoLose50Hp;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(AchivmentNoLose50Hp);
@@ -1044,7 +1044,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoMissSpells - не промахнуться ни разу магией
 		if (LevelSettings.ActiveAchivmentNoMissSpells)
 		{
-			TextQuests.Add("No miss spell");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoMissSpellsAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoMissSpells;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(AchivmentNoMissSpells);
@@ -1054,7 +1054,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentPoisonEnemyOnStack - массовый урон ядо.огнём
 		if (LevelSettings.ActiveAchivmentPoisonEnemyOnStack)
 		{
-			TextQuests.Add("Massive poison");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentPoisonEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentPoisonEnemyOnStack;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(AchivmentPoisonEnemyOnStack);
@@ -1064,7 +1064,7 @@ public class GameManager : MonoBehaviour
 		//NoUseFireball - пройти уровень без огне шара
 		if (LevelSettings.ActiveNoUseFireball)
 		{
-			TextQuests.Add("Without fireball");
+			TextQuests.Add(CONSTANTS.ActiveNoUseFireballAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseFireball;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(NoUseFireball);
@@ -1074,7 +1074,7 @@ public class GameManager : MonoBehaviour
 		//NoUseFreeze - пройти уровень без заморозки
 		if (LevelSettings.ActiveNoUseFreeze)
 		{
-			TextQuests.Add("Without frozen");
+			TextQuests.Add(CONSTANTS.ActiveNoUseFreezeAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseFreeze;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(NoUseFreeze);
@@ -1084,7 +1084,7 @@ public class GameManager : MonoBehaviour
 		//NoUseLight - пройти уровень без освещения
 		if (LevelSettings.ActiveNoUseLight)
 		{
-			TextQuests.Add("Without lighting");
+			TextQuests.Add(CONSTANTS.ActiveNoUseLightAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseLight;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(NoUseLight);
@@ -1094,7 +1094,7 @@ public class GameManager : MonoBehaviour
 		//NoUsePoison - пройти уровень без яда
 		if (LevelSettings.ActiveNoUsePoison)
 		{
-			TextQuests.Add("Without poison");
+			TextQuests.Add(CONSTANTS.ActiveNoUsePoisonAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUsePoison;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			QuestStatus.Add(NoUsePoison);
@@ -1117,7 +1117,7 @@ public class GameManager : MonoBehaviour
 		int questCount = 0;
 		
 		List<string> TextQuests = new List<string>();
-		TextQuests.Add("Finish level");
+		TextQuests.Add(CONSTANTS.ActiveAchivmentMissionCompleateAbout);
 		
 		var TextQuestsMoney = new List<string>();
 		TextQuestsMoney.Add(string.Empty + LevelSettings.MoneyForWin);
@@ -1138,7 +1138,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentDamageEnemyOnStack - массовый урон
 		if (LevelSettings.ActiveAchivmentDamageEnemyOnStack)
 		{
-			TextQuests.Add("Massive damage");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentDamageEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentDamageEnemyOnStack;
 			// The first optional quest is stored under index 0 here, because the finish entry is
 			// not counted.
@@ -1151,7 +1151,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentFreezeEnemyOnStack - заморозить группу врагов
 		if (LevelSettings.ActiveAchivmentFreezeEnemyOnStack)
 		{
-			TextQuests.Add("Massive frozen");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentFreezeEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentFreezeEnemyOnStack;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentFreezeEnemyOnStack, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -1161,7 +1161,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoDamageOnLevel - пройти уровень без урона
 		if (LevelSettings.ActiveAchivmentNoDamageOnLevel)
 		{
-			TextQuests.Add("Undamaged");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoDamageOnLevelAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoDamageOnLevel;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentNoDamageOnLevel, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -1172,7 +1172,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoLose50Hp - потерять не более 50 жизней
 		if (LevelSettings.ActiveAchivmentNoLose50Hp)
 		{
-			TextQuests.Add("50% health");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoLose50HpAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoLose50Hp;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentNoLose50Hp, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -1183,7 +1183,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentNoMissSpells - не промахнуться ни разу магией
 		if (LevelSettings.ActiveAchivmentNoMissSpells)
 		{
-			TextQuests.Add("No miss spell");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentNoMissSpellsAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentNoMissSpells;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentNoMissSpells, currentMoneyQuest );
@@ -1194,7 +1194,7 @@ public class GameManager : MonoBehaviour
 		//AchivmentPoisonEnemyOnStack - массовый урон ядо.огнём
 		if (LevelSettings.ActiveAchivmentPoisonEnemyOnStack)
 		{
-			TextQuests.Add("Massive poison");
+			TextQuests.Add(CONSTANTS.ActiveAchivmentPoisonEnemyOnStackAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveAchivmentPoisonEnemyOnStack;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, AchivmentPoisonEnemyOnStack, currentMoneyQuest );
@@ -1205,7 +1205,7 @@ public class GameManager : MonoBehaviour
 		//NoUseFireball - пройти уровень без огне шара
 		if (LevelSettings.ActiveNoUseFireball)
 		{
-			TextQuests.Add("Without fireball");
+			TextQuests.Add(CONSTANTS.ActiveNoUseFireballAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseFireball;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUseFireball, currentMoneyQuest );
@@ -1216,7 +1216,7 @@ public class GameManager : MonoBehaviour
 		//NoUseFreeze - пройти уровень без заморозки
 		if (LevelSettings.ActiveNoUseFreeze)
 		{
-			TextQuests.Add("Without frozen");
+			TextQuests.Add(CONSTANTS.ActiveNoUseFreezeAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseFreeze;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUseFreeze, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -1227,7 +1227,7 @@ public class GameManager : MonoBehaviour
 		//NoUseLight - пройти уровень без освещения
 		if (LevelSettings.ActiveNoUseLight)
 		{
-			TextQuests.Add("Without lighting");
+			TextQuests.Add(CONSTANTS.ActiveNoUseLightAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUseLight;
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUseLight, currentMoneyQuest );
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
@@ -1238,7 +1238,7 @@ public class GameManager : MonoBehaviour
 		//NoUsePoison - пройти уровень без яда
 		if (LevelSettings.ActiveNoUsePoison)
 		{
-			TextQuests.Add("Without poison");
+			TextQuests.Add(CONSTANTS.ActiveNoUsePoisonAbout);
 			var currentMoneyQuest = LevelSettings.GoldActiveNoUsePoison;
 			TextQuestsMoney.Add(string.Empty + currentMoneyQuest);
 			PrefabController.SetQuestForLevel(LevelSettings.LevelId, questCount, NoUsePoison, currentMoneyQuest );

@@ -135,7 +135,7 @@ public class LevelButtonInfo : MonoBehaviour
     {
         int count = 0;
         var texts = new List<string>();
-        texts.Add("Finish level");
+        texts.Add(CONSTANTS.ActiveAchivmentMissionCompleateAbout);
         var golds = new List<string>();
         golds.Add("" + LevelSettings.MoneyForWin);
         var counts = new List<bool>();
@@ -145,7 +145,7 @@ public class LevelButtonInfo : MonoBehaviour
         counts.Add(len);
         if (LevelSettings.ActiveAchivmentDamageEnemyOnStack)
         {
-            texts.Add("Massive damage");
+            texts.Add(CONSTANTS.ActiveAchivmentDamageEnemyOnStackAbout);
             var g = LevelSettings.GoldActiveAchivmentDamageEnemyOnStack;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -153,7 +153,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveAchivmentFreezeEnemyOnStack)
         {
-            texts.Add("Massive frozen");
+            texts.Add(CONSTANTS.ActiveAchivmentFreezeEnemyOnStackAbout);
             var g = LevelSettings.GoldActiveAchivmentFreezeEnemyOnStack;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -161,7 +161,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveAchivmentNoDamageOnLevel)
         {
-            texts.Add("Undamaged");
+            texts.Add(CONSTANTS.ActiveAchivmentNoDamageOnLevelAbout);
             var g = LevelSettings.GoldActiveAchivmentNoDamageOnLevel;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -169,7 +169,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveAchivmentNoLose50Hp)
         {
-            texts.Add("50% health");
+            texts.Add(CONSTANTS.ActiveAchivmentNoLose50HpAbout);
             var g = LevelSettings.GoldActiveAchivmentNoLose50Hp;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count)>0);
@@ -177,7 +177,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveAchivmentNoMissSpells)
         {
-            texts.Add("No miss spell");
+            texts.Add(CONSTANTS.ActiveAchivmentNoMissSpellsAbout);
             var g = LevelSettings.GoldActiveAchivmentNoMissSpells;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -185,7 +185,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveAchivmentPoisonEnemyOnStack)
         {
-            texts.Add("Massive poison");
+            texts.Add(CONSTANTS.ActiveAchivmentPoisonEnemyOnStackAbout);
             var g = LevelSettings.GoldActiveAchivmentPoisonEnemyOnStack;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -193,7 +193,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveNoUseFireball)
         {
-            texts.Add("Without fireball");
+            texts.Add(CONSTANTS.ActiveNoUseFireballAbout);
             var g = LevelSettings.GoldActiveNoUseFireball;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -201,7 +201,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveNoUseFreeze)
         {
-            texts.Add("Without frozen");
+            texts.Add(CONSTANTS.ActiveNoUseFreezeAbout);
             var g = LevelSettings.GoldActiveNoUseFreeze;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -209,7 +209,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveNoUseLight)
         {
-            texts.Add("Without lighting");
+            texts.Add(CONSTANTS.ActiveNoUseLightAbout);
             var g = LevelSettings.GoldActiveNoUseLight;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -217,7 +217,7 @@ public class LevelButtonInfo : MonoBehaviour
         }
         if (LevelSettings.ActiveNoUsePoison)
         {
-            texts.Add("Without poison");
+            texts.Add(CONSTANTS.ActiveNoUsePoisonAbout);
             var g = LevelSettings.GoldActiveNoUsePoison;
             golds.Add("" + g);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
@@ -293,158 +293,158 @@ public class LevelButtonInfo : MonoBehaviour
             // skipped on purpose.
             switch (mass2[0])
             {
-                case "LevelID":
+                case CONSTANTS.Levelid:
                     {
                         break;
                     }
-                case "MaxFireball":
+                case CONSTANTS.MaxFireball:
                     {
                         _maxFireball = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "MaxFreeze":
+                case CONSTANTS.MaxFreeze:
                     {
                         _maxFreeze = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "MaxLight":
+                case CONSTANTS.MaxLight:
                     {
                         _maxLight = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "MaxPoison":
+                case CONSTANTS.MaxPoison:
                     {
                         _maxPoison = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "MoneyForWin":
+                case CONSTANTS.MoneyForWin:
                     {
                         _moneyForWin = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "MonstersMoneyPercent":
+                case CONSTANTS.MonstersMoneyPercent:
                     {
                         _monstersMoneyPercent = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "MonstersHpPercent":
+                case CONSTANTS.MonstersHpPercent:
                     {
                         _monstersHpPercent = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "StartingText":
+                case CONSTANTS.StartingText:
                     {
                         _startingText = mass2[LevelId + 1];
                         break;
                     }
-                case "TimeForWin":
+                case CONSTANTS.TimeForWin:
                     {
                         // The value is parsed as an int even though the field is a float, so a
                         // decimal value in the sheet throws an error.
                         _timeForWin = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "ActiveNoUsePoison":
+                case CONSTANTS.ActiveNoUsePoison:
                     {
                         _activeNoUsePoison = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveAchivmentDamageEnemyOnStack":
+                case CONSTANTS.ActiveAchivmentDamageEnemyOnStack:
                     {
                         _activeAchivmentDamageEnemyOnStack = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveAchivmentFreezeEnemyOnStack":
+                case CONSTANTS.ActiveAchivmentFreezeEnemyOnStack:
                     {
                         _activeAchivmentFreezeEnemyOnStack = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveAchivmentNoDamageOnLevel":
+                case CONSTANTS.ActiveAchivmentNoDamageOnLevel:
                     {
                         _activeAchivmentNoDamageOnLevel = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveAchivmentNoLose50Hp":
+                case CONSTANTS.ActiveAchivmentNoLose50Hp:
                     {
                         _activeAchivmentNoLose50Hp = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveAchivmentNoMissSpells":
+                case CONSTANTS.ActiveAchivmentNoMissSpells:
                     {
                         _activeAchivmentNoMissSpells = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveAchivmentPoisonEnemyOnStack":
+                case CONSTANTS.ActiveAchivmentPoisonEnemyOnStack:
                     {
                         _activeAchivmentPoisonEnemyOnStack = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveNoUseFireball":
+                case CONSTANTS.ActiveNoUseFireball:
                     {
                         _activeNoUseFireball = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveNoUseFreeze":
+                case CONSTANTS.ActiveNoUseFreeze:
                     {
                         _activeNoUseFreeze = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "ActiveNoUseLight":
+                case CONSTANTS.ActiveNoUseLight:
                     {
                         _activeNoUseLight = int.Parse(mass2[LevelId + 1]) == 1;
                         break;
                     }
-                case "GoldActiveAchivmentDamageEnemyOnStack":
+                case CONSTANTS.GoldActiveAchivmentDamageEnemyOnStack:
                     {
                         _goldActiveAchivmentDamageEnemyOnStack = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveAchivmentFreezeEnemyOnStack":
+                case CONSTANTS.GoldActiveAchivmentFreezeEnemyOnStack:
                     {
                         _goldActiveAchivmentFreezeEnemyOnStack = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveAchivmentNoDamageOnLevel":
+                case CONSTANTS.GoldActiveAchivmentNoDamageOnLevel:
                     {
                         _goldActiveAchivmentNoDamageOnLevel = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveAchivmentNoLose50Hp":
+                case CONSTANTS.GoldActiveAchivmentNoLose50Hp:
                     {
                         _goldActiveAchivmentNoLose50Hp = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveAchivmentNoMissSpells":
+                case CONSTANTS.GoldActiveAchivmentNoMissSpells:
                     {
                         _goldActiveAchivmentNoMissSpells = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveAchivmentPoisonEnemyOnStack":
+                case CONSTANTS.GoldActiveAchivmentPoisonEnemyOnStack:
                     {
                         _goldActiveAchivmentPoisonEnemyOnStack = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveNoUseFireball":
+                case CONSTANTS.GoldActiveNoUseFireball:
                     {
                         _goldActiveNoUseFireball = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveNoUseFreeze":
+                case CONSTANTS.GoldActiveNoUseFreeze:
                     {
                         _goldActiveNoUseFreeze = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveNoUseLight":
+                case CONSTANTS.GoldActiveNoUseLight:
                     {
                         _goldActiveNoUseLight = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "GoldActiveNoUsePoison":
+                case CONSTANTS.GoldActiveNoUsePoison:
                     {
                         _goldActiveNoUsePoison = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "SpawnEnemyProbabilites":
+                case CONSTANTS.SpawnEnemyProbabilites:
                     {
                         // List values are separated by ':', and empty entries are dropped. For
                         // example, "10:0:5" becomes 10, 0, 5, and an empty cell adds nothing.
@@ -455,7 +455,7 @@ public class LevelButtonInfo : MonoBehaviour
                         }
                         break;
                     }
-                case "GoldForEventsWhitSpawn":
+                case CONSTANTS.GoldForEventsWhitSpawn:
                     {
                         var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var s in mass3)
@@ -464,7 +464,7 @@ public class LevelButtonInfo : MonoBehaviour
                         }
                         break;
                     }
-                case "CountForEventsWhitSpawn":
+                case CONSTANTS.CountForEventsWhitSpawn:
                     {
                         var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var s in mass3)
@@ -473,7 +473,7 @@ public class LevelButtonInfo : MonoBehaviour
                         }
                         break;
                     }
-                case "IndexForEventsWhitSpawn":
+                case CONSTANTS.IndexForEventsWhitSpawn:
                     {
                         var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var s in mass3)
@@ -482,7 +482,7 @@ public class LevelButtonInfo : MonoBehaviour
                         }
                         break;
                     }
-                case "GoldForEventsWhitUpSpawnProbability":
+                case CONSTANTS.GoldForEventsWhitUpSpawnProbability:
                     {
                         var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var s in mass3)
@@ -491,7 +491,7 @@ public class LevelButtonInfo : MonoBehaviour
                         }
                         break;
                     }
-                case "UpSpawnProbabilityEvents":
+                case CONSTANTS.UpSpawnProbability:
                     {
                         // Groups are separated by '|' and the values within a group by ':'. For
                         // example, "1:2|3" becomes the lists [1,2] and [3]. Empty values inside a
@@ -508,12 +508,12 @@ public class LevelButtonInfo : MonoBehaviour
                         }
                         break;
                     }
-                case "Ground":
+                case CONSTANTS.Ground:
                     {
                         _ground = int.Parse(mass2[LevelId + 1]);
                         break;
                     }
-                case "IntervalForSpawnEnemy":
+                case CONSTANTS.IntervalForSpawnEnemy:
                     {
                         // The sheet's decimal separator is '.', whatever the device locale.
                         _intervalForSpawnEnemy = float.Parse(mass2[LevelId + 1], System.Globalization.CultureInfo.InvariantCulture);

@@ -143,14 +143,14 @@ public class MenuManager : MonoBehaviour
         List<string> questDescriptions = new List<string>();
         // Entry 0 is always the level-finish goal, so the three lists hold i + 1 items while i
         // counts only the optional quests.
-        questDescriptions.Add("Finish level");
+        questDescriptions.Add(CONSTANTS.ActiveAchivmentMissionCompleateAbout);
         List<string> gold = new List<string>();
         gold.Add("" + LevelSettings.MoneyForWin);
         List<bool> compleate = new List<bool>();
         compleate.Add(PrefabController.GetLevelCompleate(LevelSettings.LevelId) > 0);
         if (LevelSettings.ActiveAchivmentDamageEnemyOnStack)
         {
-            questDescriptions.Add("Massive damage");
+            questDescriptions.Add(CONSTANTS.ActiveAchivmentDamageEnemyOnStackAbout);
             int goldCountQuest = LevelSettings.GoldActiveAchivmentDamageEnemyOnStack;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -159,7 +159,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveAchivmentFreezeEnemyOnStack)
         {
-            questDescriptions.Add("Massive frozen");
+            questDescriptions.Add(CONSTANTS.ActiveAchivmentFreezeEnemyOnStackAbout);
             int goldCountQuest = LevelSettings.GoldActiveAchivmentFreezeEnemyOnStack;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -168,7 +168,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveAchivmentNoDamageOnLevel)
         {
-            questDescriptions.Add("Undamaged");
+            questDescriptions.Add(CONSTANTS.ActiveAchivmentNoDamageOnLevelAbout);
             int goldCountQuest = LevelSettings.GoldActiveAchivmentNoDamageOnLevel;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -177,7 +177,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveAchivmentNoLose50Hp)
         {
-            questDescriptions.Add("50% health");
+            questDescriptions.Add(CONSTANTS.ActiveAchivmentNoLose50HpAbout);
             int goldCountQuest = LevelSettings.GoldActiveAchivmentNoLose50Hp;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -186,7 +186,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveAchivmentNoMissSpells)
         {
-            questDescriptions.Add("No miss spell");
+            questDescriptions.Add(CONSTANTS.ActiveAchivmentNoMissSpellsAbout);
             int goldCountQuest = LevelSettings.GoldActiveAchivmentNoMissSpells;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -195,7 +195,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveAchivmentPoisonEnemyOnStack)
         {
-            questDescriptions.Add("Massive poison");
+            questDescriptions.Add(CONSTANTS.ActiveAchivmentPoisonEnemyOnStackAbout);
             int goldCountQuest = LevelSettings.GoldActiveAchivmentPoisonEnemyOnStack;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -204,7 +204,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveNoUseFireball)
         {
-            questDescriptions.Add("Without fireball");
+            questDescriptions.Add(CONSTANTS.ActiveNoUseFireballAbout);
             int goldCountQuest = LevelSettings.GoldActiveNoUseFireball;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -213,7 +213,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveNoUseFreeze)
         {
-            questDescriptions.Add("Without frozen");
+            questDescriptions.Add(CONSTANTS.ActiveNoUseFreezeAbout);
             int goldCountQuest = LevelSettings.GoldActiveNoUseFreeze;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -222,7 +222,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveNoUseLight)
         {
-            questDescriptions.Add("Without lighting");
+            questDescriptions.Add(CONSTANTS.ActiveNoUseLightAbout);
             int goldCountQuest = LevelSettings.GoldActiveNoUseLight;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);
@@ -231,7 +231,7 @@ public class MenuManager : MonoBehaviour
 
         if (LevelSettings.ActiveNoUsePoison)
         {
-            questDescriptions.Add("Without poison");
+            questDescriptions.Add(CONSTANTS.ActiveNoUsePoisonAbout);
             int goldCountQuest = LevelSettings.GoldActiveNoUsePoison;
             gold.Add("" + goldCountQuest);
             compleate.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, i) > 0);

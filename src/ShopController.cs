@@ -239,7 +239,7 @@ public class ShopController : MonoBehaviour {
     {
         // These defaults apply to any characteristic not handled by the switch, giving 100 + 30 *
         // level.
-        int gold = 100;
+        int gold = CONSTANTS.GoldForUpgrade;
         int increaseGold = 30;
         int multyplyGold = 1;
 

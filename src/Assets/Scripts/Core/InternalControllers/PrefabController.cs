@@ -18,7 +18,7 @@ namespace Assets.Scripts.Core.InternalControllers
         const string DataFormat = "dd.MM.yyyy";
         public static int GetCountingStart()
         {
-            return PlayerPrefs.GetInt("COUNTSTART", 0);
+            return PlayerPrefs.GetInt(CONSTANTS.COUNTING_START, 0);
         }
 
         /// <summary>
@@ -27,28 +27,28 @@ namespace Assets.Scripts.Core.InternalControllers
         /// </summary>
         public static void AddCountingStart()
         {
-            PlayerPrefs.SetInt("COUNTSTART", GetCountingStart() + 1);
+            PlayerPrefs.SetInt(CONSTANTS.COUNTING_START, GetCountingStart() + 1);
             AddCountingStartForToday();
         }
 
         public static int GetCountingStartForToday()
         {
-            return PlayerPrefs.GetInt("COUNTSTART" + GetToday(), 0);
+            return PlayerPrefs.GetInt(CONSTANTS.COUNTING_START + GetToday(), 0);
         }
 
         public static void AddCountingStartForToday()
         {
-            PlayerPrefs.SetInt("COUNTSTART" + GetToday(), GetCountingStartForToday() + 1);
+            PlayerPrefs.SetInt(CONSTANTS.COUNTING_START + GetToday(), GetCountingStartForToday() + 1);
         }
 
         public static void AddAllPoints(int points)
         {
-            PlayerPrefs.SetInt("SCORESTART", GetAllPoints() + points);
+            PlayerPrefs.SetInt(CONSTANTS.COUNTING_SCORE, GetAllPoints() + points);
         }
 
         public static int GetAllPoints()
         {
-            return PlayerPrefs.GetInt("SCORESTART", 0);
+            return PlayerPrefs.GetInt(CONSTANTS.COUNTING_SCORE, 0);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Assets.Scripts.Core.InternalControllers
         {
             if (GetFirstStartGameData().Equals(string.Empty))
             {
-                PlayerPrefs.SetString("DATA_FIRST", GetToday());
+                PlayerPrefs.SetString(CONSTANTS.DATA_FIRST, GetToday());
                 return true;
             }
             return false;
@@ -67,26 +67,26 @@ namespace Assets.Scripts.Core.InternalControllers
 
         public static string GetFirstStartGameData()
         {
-            return PlayerPrefs.GetString("DATA_FIRST", string.Empty);
+            return PlayerPrefs.GetString(CONSTANTS.DATA_FIRST, string.Empty);
         }
 
         public static float GetMusicVolume()
         {
-            return PlayerPrefs.GetFloat("MUSIC", 1f);
+            return PlayerPrefs.GetFloat(CONSTANTS.MUSIC, 1f);
         }
         public static void SetMusicVolume(float volume = 1f)
         {
-            PlayerPrefs.SetFloat("MUSIC", volume);
+            PlayerPrefs.SetFloat(CONSTANTS.MUSIC, volume);
         }
 
         public static float GetNoislyVolume()
         {
-            return PlayerPrefs.GetFloat("NOISLY", 1f);
+            return PlayerPrefs.GetFloat(CONSTANTS.NOISLY, 1f);
         }
 
         public static void SetNoislyVolume(float volume = 1f)
         {
-            PlayerPrefs.SetFloat("NOISLY", volume);
+            PlayerPrefs.SetFloat(CONSTANTS.NOISLY, volume);
         }
 
         public static void SetShellOpen(CONSTANTS.CHARACTERISTICS characteristics)
@@ -125,14 +125,14 @@ namespace Assets.Scripts.Core.InternalControllers
         {
             // Inverted flag: the default 1 means ads are shown, and only the stored -1 means the
             // no-ads item is owned. SetNoAdsItem can set it but never clears it.
-            return PlayerPrefs.GetInt("NOADS", 1) == -1;
+            return PlayerPrefs.GetInt(CONSTANTS.NOADS, 1) == -1;
         }
 
         public static void SetNoAdsItem(bool noAdsRly = false)
         {
             if (noAdsRly)
             {
-                PlayerPrefs.SetInt("NOADS", -1);
+                PlayerPrefs.SetInt(CONSTANTS.NOADS, -1);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Assets.Scripts.Core.InternalControllers
 
         public static void SetLevelCompleate(int level)
         {
-            PlayerPrefs.SetInt("LEVEL" + level, 1);
+            PlayerPrefs.SetInt(CONSTANTS.LEVEL + level, 1);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Assets.Scripts.Core.InternalControllers
                 }
             }
 
-            PlayerPrefs.SetInt("LEVEL" + level + "QUESTS" + questid, questStat);
+            PlayerPrefs.SetInt(CONSTANTS.LEVEL + level + CONSTANTS.QUESTS + questid, questStat);
         }
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace Assets.Scripts.Core.InternalControllers
         /// </summary>
         public static int GetQuestForLevel(int level, int questid)
         {
-            return PlayerPrefs.GetInt("LEVEL" + level + "QUESTS" + questid, -1);
+            return PlayerPrefs.GetInt(CONSTANTS.LEVEL + level + CONSTANTS.QUESTS + questid, -1);
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace Assets.Scripts.Core.InternalControllers
 
         public static int GetLevelCompleate(int level)
         {
-            return PlayerPrefs.GetInt("LEVEL" + level, -1);
+            return PlayerPrefs.GetInt(CONSTANTS.LEVEL + level, -1);
         }
 
         /// <summary>
@@ -264,12 +264,12 @@ namespace Assets.Scripts.Core.InternalControllers
 
         public static void AddGoldToMassiveBank(int value)
         {
-            PlayerPrefs.SetInt("GOLDMASSIVE", GetGoldFromMassiveBank() + value);
+            PlayerPrefs.SetInt(CONSTANTS.GOLD + CONSTANTS.MASSIVE, GetGoldFromMassiveBank() + value);
         }
 
         public static int GetGoldFromMassiveBank()
         {
-            return PlayerPrefs.GetInt("GOLDMASSIVE", 0);
+            return PlayerPrefs.GetInt(CONSTANTS.GOLD + CONSTANTS.MASSIVE, 0);
         }
 
         public static int GetGoldFromBank()
@@ -315,17 +315,17 @@ namespace Assets.Scripts.Core.InternalControllers
 
         public static int GetGold()
         {
-            return PlayerPrefs.GetInt("GOLD", 0);
+            return PlayerPrefs.GetInt(CONSTANTS.GOLD, 0);
         }
 
         private static void SetGold(int value)
         {
-            PlayerPrefs.SetInt("GOLD", value);
+            PlayerPrefs.SetInt(CONSTANTS.GOLD, value);
         }
 
         public static bool EnemyInBook(int enemyId)
         {
-            if (PlayerPrefs.GetInt("ENEMY_ID" + enemyId, -1) > 0)
+            if (PlayerPrefs.GetInt(CONSTANTS.ENEMY_ID + enemyId, -1) > 0)
             {
                 return true;
             }
@@ -335,12 +335,12 @@ namespace Assets.Scripts.Core.InternalControllers
 
         public static void AddEnemyInBook(int enemyId)
         {
-            PlayerPrefs.SetInt("ENEMY_ID" + enemyId, 1);
+            PlayerPrefs.SetInt(CONSTANTS.ENEMY_ID + enemyId, 1);
         }
 
         public static int GetCurrentMana()
         {
-            return PlayerPrefs.GetInt("MANA", 0);
+            return PlayerPrefs.GetInt(CONSTANTS.MANA, 0);
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace Assets.Scripts.Core.InternalControllers
         {
             if (value >= 0)
             {
-                PlayerPrefs.SetInt("MANA", value);
+                PlayerPrefs.SetInt(CONSTANTS.MANA, value);
                 return true;
             }
             else
@@ -388,12 +388,12 @@ namespace Assets.Scripts.Core.InternalControllers
 
         static private void SetCharacteristicsUpgradeLevel(CONSTANTS.CHARACTERISTICS characteristic, int level)
         {
-            PlayerPrefs.SetInt("UPGRADE" + characteristic, level);
+            PlayerPrefs.SetInt(CONSTANTS.UPGRADE + characteristic, level);
         }
 
         static private int GetCharacteristicsUpgradeLevel(CONSTANTS.CHARACTERISTICS characteristic)
         {
-            return PlayerPrefs.GetInt("UPGRADE" + characteristic, -1);
+            return PlayerPrefs.GetInt(CONSTANTS.UPGRADE + characteristic, -1);
         }
         
         /// <summary>
