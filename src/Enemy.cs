@@ -287,7 +287,7 @@ public class Enemy : MonoBehaviour, IPauseable
         _startHealth = Health;
         // Money is scaled here once per enemy; e.g. Money 10 at 150 percent gives 15, and the cast
         // truncates toward zero.
-        Money = (int)((float)Money * ((float)LevelSettings.MonstersMoneyPercent / 100));
+        Money = (int)(Money * ((float)LevelSettings.MonstersMoneyPercent / 100));
     }
 
     public void TakeDamage(int damage)
@@ -309,7 +309,7 @@ public class Enemy : MonoBehaviour, IPauseable
         Health -= damage;
         if (_imageHealthBar != null)
         {
-            _imageHealthBar.fillAmount = (float)Health / (float)_startHealth;
+            _imageHealthBar.fillAmount = (float)Health / _startHealth;
         }
         if (Health <= 0)
         {
@@ -353,7 +353,7 @@ public class Enemy : MonoBehaviour, IPauseable
 
     private void CreateText(string textContent)
     {
-        GameObject newText = (GameObject)new GameObject("text_" + name + "_damage");
+        GameObject newText = new GameObject("text_" + name + "_damage");
         newText.AddComponent<TextMesh>();
         TextFlyController textController = newText.AddComponent<TextFlyController>();
         textController.Text = string.Empty + textContent;
@@ -990,7 +990,7 @@ public class EnemySpawner : MonoBehaviour, IPauseable
         }
         // Reads Money from the prefab copy before its Start has scaled it, so the level percentage
         // is applied exactly once here.
-        SpawningGold += (int)((float)tmpEnemy.GetComponent<Enemy>().Money * ((float)LevelSettings.MonstersMoneyPercent / 100));
+        SpawningGold += (int)(tmpEnemy.GetComponent<Enemy>().Money * ((float)LevelSettings.MonstersMoneyPercent / 100));
         // Events fire once each and may spawn more enemies recursively, and those add more gold.
         CheckAllEvents(SpawningGold);
         if (GameManager.singleton != null)

@@ -667,7 +667,7 @@ public class GameManager : MonoBehaviour
 		SetLevelAchivments(QuestsInLoseMenu);
 		PanelsManager.Singlethon.Show(LosePanel);
 		// After the lose panel shows, every animator in the scene is frozen.
-		Animator[] anims = GameObject.FindObjectsOfType<Animator>() as Animator[];
+		Animator[] anims = GameObject.FindObjectsOfType<Animator>();
 		foreach (Animator animator in anims)
 		{
 			animator.speed = 0;
@@ -685,7 +685,7 @@ public class GameManager : MonoBehaviour
 		// The win panel appears 1.5 seconds after the call, once every animator has been frozen.
 		yield return new WaitForSeconds(1.5f);
 		
-		Animator[] anims = GameObject.FindObjectsOfType<Animator>() as Animator[];
+		Animator[] anims = GameObject.FindObjectsOfType<Animator>();
 		foreach (Animator animator in anims)
 		{
 			animator.speed = 0;

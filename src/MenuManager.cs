@@ -27,9 +27,9 @@ public class MenuManager : MonoBehaviour
 
     public GameObject PanelStartLevel;
 
-    public UnityEngine.UI.Text TextViewStartsBank;
-    public UnityEngine.UI.Text TextViewLevelName;
-    public UnityEngine.UI.Text TextViewMana;
+    public Text TextViewStartsBank;
+    public Text TextViewLevelName;
+    public Text TextViewMana;
 
     public List<Quest> Quests;
 

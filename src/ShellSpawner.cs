@@ -210,7 +210,7 @@ public class ShellSpawner : MonoBehaviour,IPauseable {
             ShellSpawner.Singleton = this;
         } else {
             if (!ShellSpawner.Singleton.Equals(this)) {
-                UnityEngine.Object.Destroy(this);
+                Destroy(this);
             }
         }
         // A spell with a max of zero gets an empty cooldown fill and is scaled to zero, so it is
@@ -349,8 +349,8 @@ public class ShellSpawner : MonoBehaviour,IPauseable {
             return;
         // Volume is all or nothing: any positive stored volume plays at full volume, and zero
         // mutes.
-        _audioSource.volume = Assets.Scripts.Core.InternalControllers.PrefabController.GetNoislyVolume() > 0 ? 1 : 0;
-        GameObject newObj = (GameObject)Instantiate(prefab);
+        _audioSource.volume = PrefabController.GetNoislyVolume() > 0 ? 1 : 0;
+        GameObject newObj = Instantiate(prefab);
         newObj.transform.position = positionForSpawn;
         // The world position is set before parenting. Assigning transform.parent keeps the world
         // position, so the shell stays where it spawned.
@@ -367,7 +367,7 @@ public class ShellSpawner : MonoBehaviour,IPauseable {
 
     public void DecrementManaForSpell(GameObject shell)
     {
-        Assets.Scripts.Core.InternalControllers.PrefabController.DecrementCurrentMana(shell.GetComponent<ShellSettings>().Mana);
+        PrefabController.DecrementCurrentMana(shell.GetComponent<ShellSettings>().Mana);
         GameManager.singleton.UpdateMana();     
     }
 
@@ -489,7 +489,7 @@ public class ShellSpawner : MonoBehaviour,IPauseable {
         TextViewForCurrentPoison.text = string.Empty + CurrentPoison;
         CurrentLight = LevelSettings.MaxLight;
         TextViewForCurrentLight.text = string.Empty + CurrentLight;
-		_audioSource.volume = Assets.Scripts.Core.InternalControllers.PrefabController.GetNoislyVolume() > 0 ? 1 : 0;
+		_audioSource.volume = PrefabController.GetNoislyVolume() > 0 ? 1 : 0;
     }
 
     /// <summary>
@@ -779,8 +779,8 @@ public class ShellSpawner : MonoBehaviour,IPauseable {
         // here, unlike the targeted overload.
         if (_pause)
             return;
-        _audioSource.volume = Assets.Scripts.Core.InternalControllers.PrefabController.GetNoislyVolume() > 0 ? 1 : 0;
-        GameObject newObj = (GameObject)Instantiate(prefab);
+        _audioSource.volume = PrefabController.GetNoislyVolume() > 0 ? 1 : 0;
+        GameObject newObj = Instantiate(prefab);
         this.CurrentShell = newObj;
         newObj.transform.position = positionForSpawn;
         newObj.transform.parent = this.ParentForShell.transform;

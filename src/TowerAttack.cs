@@ -30,7 +30,7 @@ public class TowerAttack : MonoBehaviour, IPauseable {
         // While paused the shell is skipped, but the next Shoot is still scheduled. Firing
         // therefore resumes on its own timing after play continues.
         if (!_pause) {
-            GameObject newObj = (GameObject)Instantiate(ShellPrefab);
+            GameObject newObj = Instantiate(ShellPrefab);
             newObj.transform.parent = this.transform;
             newObj.transform.localScale = this.StartScale;
             // Fires straight up in world space at the prefab's ShootSpeed. Spawn position is the
