@@ -23,14 +23,12 @@ public static class CONSTANTS{
 	public enum SIDE				{ LEFT, RIGHT, UP, DOWN}
 
 	public static string GET_VERSION(){
-		string version = VERSION_MAIN + "." + VERSION_MID + "." + VERSION_SMALL + VERSION_CHAR;
-		return version;
+		return VERSION_MAIN + "." + VERSION_MID + "." + VERSION_SMALL + VERSION_CHAR;
 	}
 
 	public static void SET_VERSION(){
 		VERSION_MID = DateTime.Now.Month+DateTime.Now.Day;
 		VERSION_SMALL = DateTime.Now.Hour+DateTime.Now.Second;
-		string version = VERSION_MAIN + "." + VERSION_MID + "." + VERSION_SMALL + VERSION_CHAR;
 	}
 
 

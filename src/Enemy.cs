@@ -884,14 +884,9 @@ public class EnemySpawner : MonoBehaviour, IPauseable
     #region Normal probability
     public void NormalProbability()
     {
-        float MaxWeight = 0f; 
         float sumAllWeight = 0f;
         foreach (SpawningEnemy spawnEnemy in SpawningEnemies)
         {
-            if (spawnEnemy.ProbabilityWeight > MaxWeight)
-            {
-                MaxWeight = spawnEnemy.ProbabilityWeight;
-            }
             sumAllWeight += spawnEnemy.ProbabilityWeight;
         }
         // Rescales the weights so they add up to 100: weights 1, 1 and 2 become 25, 25 and 50. If

@@ -141,85 +141,74 @@ public class LevelButtonInfo : MonoBehaviour
         var counts = new List<bool>();
         // The finish row is marked done when any completion value above zero is stored for this
         // level.
-        var len = PrefabController.GetLevelCompleate(LevelSettings.LevelId) > 0;
-        counts.Add(len);
+        counts.Add(PrefabController.GetLevelCompleate(LevelSettings.LevelId) > 0);
         if (LevelSettings.ActiveAchivmentDamageEnemyOnStack)
         {
             texts.Add(CONSTANTS.ActiveAchivmentDamageEnemyOnStackAbout);
-            var g = LevelSettings.GoldActiveAchivmentDamageEnemyOnStack;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveAchivmentDamageEnemyOnStack);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveAchivmentFreezeEnemyOnStack)
         {
             texts.Add(CONSTANTS.ActiveAchivmentFreezeEnemyOnStackAbout);
-            var g = LevelSettings.GoldActiveAchivmentFreezeEnemyOnStack;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveAchivmentFreezeEnemyOnStack);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveAchivmentNoDamageOnLevel)
         {
             texts.Add(CONSTANTS.ActiveAchivmentNoDamageOnLevelAbout);
-            var g = LevelSettings.GoldActiveAchivmentNoDamageOnLevel;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveAchivmentNoDamageOnLevel);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveAchivmentNoLose50Hp)
         {
             texts.Add(CONSTANTS.ActiveAchivmentNoLose50HpAbout);
-            var g = LevelSettings.GoldActiveAchivmentNoLose50Hp;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveAchivmentNoLose50Hp);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count)>0);
             count++;
         }
         if (LevelSettings.ActiveAchivmentNoMissSpells)
         {
             texts.Add(CONSTANTS.ActiveAchivmentNoMissSpellsAbout);
-            var g = LevelSettings.GoldActiveAchivmentNoMissSpells;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveAchivmentNoMissSpells);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveAchivmentPoisonEnemyOnStack)
         {
             texts.Add(CONSTANTS.ActiveAchivmentPoisonEnemyOnStackAbout);
-            var g = LevelSettings.GoldActiveAchivmentPoisonEnemyOnStack;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveAchivmentPoisonEnemyOnStack);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveNoUseFireball)
         {
             texts.Add(CONSTANTS.ActiveNoUseFireballAbout);
-            var g = LevelSettings.GoldActiveNoUseFireball;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveNoUseFireball);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveNoUseFreeze)
         {
             texts.Add(CONSTANTS.ActiveNoUseFreezeAbout);
-            var g = LevelSettings.GoldActiveNoUseFreeze;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveNoUseFreeze);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveNoUseLight)
         {
             texts.Add(CONSTANTS.ActiveNoUseLightAbout);
-            var g = LevelSettings.GoldActiveNoUseLight;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveNoUseLight);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }
         if (LevelSettings.ActiveNoUsePoison)
         {
             texts.Add(CONSTANTS.ActiveNoUsePoisonAbout);
-            var g = LevelSettings.GoldActiveNoUsePoison;
-            golds.Add("" + g);
+            golds.Add("" + LevelSettings.GoldActiveNoUsePoison);
             counts.Add(PrefabController.GetQuestForLevel(LevelSettings.LevelId, count) > 0);
             count++;
         }

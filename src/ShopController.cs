@@ -434,8 +434,7 @@ public class ShopController : MonoBehaviour {
                 break;
         }
 
-        int price = (gold + increaseGold * level) * multyplyGold;
-        return price;
+        return (gold + increaseGold * level) * multyplyGold;
     }
 
 	/// <summary>

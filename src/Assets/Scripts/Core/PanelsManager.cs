@@ -49,11 +49,10 @@ namespace Assets.Scripts.Core
 
         private void Start()
         {
-            GameObject etalon = Etalon.gameObject;
             // The reference object's anchored position becomes the offset MoveController uses to
             // move panels off-screen.
-            MoveController.GetMoveController().W = (int)etalon.GetComponent<RectTransform>().anchoredPosition.x;
-            MoveController.GetMoveController().H = (int)etalon.GetComponent<RectTransform>().anchoredPosition.y;
+            MoveController.GetMoveController().W = (int)Etalon.GetComponent<RectTransform>().anchoredPosition.x;
+            MoveController.GetMoveController().H = (int)Etalon.GetComponent<RectTransform>().anchoredPosition.y;
         }
 
         // Update is called once per frame
