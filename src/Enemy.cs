@@ -360,11 +360,11 @@ public class Enemy : MonoBehaviour, IPauseable
         textController.TextColor = Color.red;
         newText.GetComponent<TextMesh>().characterSize = 15;
         textController.MoveVector = new Vector3(0, 1, 0);
-        var temp = Instantiate(newText);
+        var flyingText = Instantiate(newText);
         Destroy(newText);
-        temp.transform.parent = transform;
-        temp.transform.localScale = Vector3.one / 15;
-        temp.transform.localPosition = Vector3.zero;
+        flyingText.transform.parent = transform;
+        flyingText.transform.localScale = Vector3.one / 15;
+        flyingText.transform.localPosition = Vector3.zero;
     }
 
     public IEnumerator Freeze(float duration = 1)
@@ -669,10 +669,10 @@ public class Enemy : MonoBehaviour, IPauseable
             {
                 continue;
             }
-            float temp = Vector3.Distance(transform.position, item.transform.position);
-            if (temp < dist)
+            float distance = Vector3.Distance(transform.position, item.transform.position);
+            if (distance < dist)
             {
-                dist = temp;
+                dist = distance;
                 distVector = item.transform.position - transform.position;
                 if (distVector.x > 0)
                 {
@@ -829,46 +829,46 @@ public class EnemySpawner : MonoBehaviour, IPauseable
 
     #region EventsMethod
     #region SubmitSpawnEvent
-    public void SubmitSpawnEvent(SpawningEvent spawningEvents)
+    public void SubmitSpawnEvent(SpawningEvent spawningEvent)
     {
-        if (spawningEvents.Submited)
+        if (spawningEvent.Submited)
         {
             return;
         }
-        spawningEvents.Submited = true;
-        for (int i = 0; i < spawningEvents.Count; i++)
+        spawningEvent.Submited = true;
+        for (int i = 0; i < spawningEvent.Count; i++)
         {
-            SpawnEnemy(SpawningEnemies[spawningEvents.IndexInSpawning]);
+            SpawnEnemy(SpawningEnemies[spawningEvent.IndexInSpawning]);
         }
     }
     #endregion
 
     #region SubmitUpSpawnEvent
-    public void SubmitUpSpawnEvent(UpSpawningEvent spawningEvents)
+    public void SubmitUpSpawnEvent(UpSpawningEvent spawningEvent)
     {
-        if (spawningEvents.Submited)
+        if (spawningEvent.Submited)
         {
             return;
         }
-        for (int i = 0; i < spawningEvents.UpSpawning.Count; i++)
+        for (int i = 0; i < spawningEvent.UpSpawning.Count; i++)
         {
             // UpSpawning values are added by index to the matching SpawningEnemies weights, and
             // the weights are then scaled again to sum to 100.
-            SpawningEnemies[i].ProbabilityWeight += spawningEvents.UpSpawning[i];
+            SpawningEnemies[i].ProbabilityWeight += spawningEvent.UpSpawning[i];
         }
         NormalProbability();
-        spawningEvents.Submited = true;
+        spawningEvent.Submited = true;
     }
     #endregion
 
     #region CheckAllEvents
     public void CheckAllEvents(int gold)
     {
-        foreach (SpawningEvent spawningEvents in SpawningEvents)
+        foreach (SpawningEvent spawningEvent in SpawningEvents)
         {
-            if (gold >= spawningEvents.MoneyForEvents)
+            if (gold >= spawningEvent.MoneyForEvents)
             {
-                SubmitSpawnEvent(spawningEvents);
+                SubmitSpawnEvent(spawningEvent);
             }
         }
         foreach (UpSpawningEvent upSpawnEvent in UpSpawningEvents)
@@ -975,17 +975,17 @@ public class EnemySpawner : MonoBehaviour, IPauseable
         {
             return;
         }
-        GameObject tmpEnemy = Instantiate(enemy.EnemyPrefab);
-        tmpEnemy.transform.parent = ParentForEnemy.transform;
-        tmpEnemy.transform.localScale = enemy.EnemyPrefab.transform.localScale;
-        tmpEnemy.transform.localPosition = new Vector3(Random.Range(LeftX, RightX), 0, 0);
+        GameObject newEnemy = Instantiate(enemy.EnemyPrefab);
+        newEnemy.transform.parent = ParentForEnemy.transform;
+        newEnemy.transform.localScale = enemy.EnemyPrefab.transform.localScale;
+        newEnemy.transform.localPosition = new Vector3(Random.Range(LeftX, RightX), 0, 0);
         if (InGame())
         {
-            tmpEnemy.GetComponent<Enemy>().OnPlayGame();
+            newEnemy.GetComponent<Enemy>().OnPlayGame();
         }
         // Reads Money from the prefab copy before its Start has scaled it, so the level percentage
         // is applied exactly once here.
-        SpawningGold += (int)(tmpEnemy.GetComponent<Enemy>().Money * ((float)LevelSettings.MonstersMoneyPercent / 100));
+        SpawningGold += (int)(newEnemy.GetComponent<Enemy>().Money * ((float)LevelSettings.MonstersMoneyPercent / 100));
         // Events fire once each and may spawn more enemies recursively, and those add more gold.
         CheckAllEvents(SpawningGold);
         if (GameManager.singleton != null)

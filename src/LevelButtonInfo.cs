@@ -225,10 +225,10 @@ public class LevelButtonInfo : MonoBehaviour
     /// </summary>
     public void StarsOpen()
     {
-        var startsCount = PrefabController.GetQuestsCompleateCountForLevel(LevelId) ;
+        var starsCount = PrefabController.GetQuestsCompleateCountForLevel(LevelId) ;
         for (int i = 0; i < Stars.Count(); i++)
         {
-            if (i < startsCount)
+            if (i < starsCount)
                 Stars[i].SetActive(true);
             else
                 Stars[i].SetActive(false);
@@ -245,7 +245,7 @@ public class LevelButtonInfo : MonoBehaviour
     /// </summary>
     private void ParseFile()
     {
-        var string_ = LevelSettingsFile.text;
+        var text = LevelSettingsFile.text;
         // On Android, an external file at this path replaces the bundled text asset if it exists.
         // Earlier path values are overwritten by the fixed path.
         if (Application.platform == RuntimePlatform.Android)
@@ -256,15 +256,15 @@ public class LevelButtonInfo : MonoBehaviour
             
             if (System.IO.File.Exists(apkPath + "WizzardLevels.csv"))
             {
-                string_ = "";
+                text = "";
                 foreach (string line in System.IO.File.ReadAllLines(apkPath + "WizzardLevels.csv"))
                 {
-                    string_ += line + "\n";
+                    text += line + "\n";
                 }
             }
         }
         // Rows are split on either line ending, whatever the platform's.
-        var mass = string_.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+        var rows = text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
         // The static event lists are emptied before being filled again, so each parse only holds
         // this level's values.
@@ -275,12 +275,12 @@ public class LevelButtonInfo : MonoBehaviour
         _upSpawnProbability.Clear();
         _spawningEnemiesProbabilites.Clear();
         
-        for (int i = 0; i < mass.Count(); i++)
+        for (int i = 0; i < rows.Count(); i++)
         {
-            var mass2 = mass[i].Split(';');
+            var cells = rows[i].Split(';');
             // Row names that match no case are ignored. The LevelID header row and blank rows are
             // skipped on purpose.
-            switch (mass2[0])
+            switch (cells[0])
             {
                 case CONSTANTS.Levelid:
                     {
@@ -288,157 +288,157 @@ public class LevelButtonInfo : MonoBehaviour
                     }
                 case CONSTANTS.MaxFireball:
                     {
-                        _maxFireball = int.Parse(mass2[LevelId + 1]);
+                        _maxFireball = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.MaxFreeze:
                     {
-                        _maxFreeze = int.Parse(mass2[LevelId + 1]);
+                        _maxFreeze = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.MaxLight:
                     {
-                        _maxLight = int.Parse(mass2[LevelId + 1]);
+                        _maxLight = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.MaxPoison:
                     {
-                        _maxPoison = int.Parse(mass2[LevelId + 1]);
+                        _maxPoison = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.MoneyForWin:
                     {
-                        _moneyForWin = int.Parse(mass2[LevelId + 1]);
+                        _moneyForWin = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.MonstersMoneyPercent:
                     {
-                        _monstersMoneyPercent = int.Parse(mass2[LevelId + 1]);
+                        _monstersMoneyPercent = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.MonstersHpPercent:
                     {
-                        _monstersHpPercent = int.Parse(mass2[LevelId + 1]);
+                        _monstersHpPercent = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.StartingText:
                     {
-                        _startingText = mass2[LevelId + 1];
+                        _startingText = cells[LevelId + 1];
                         break;
                     }
                 case CONSTANTS.TimeForWin:
                     {
                         // The value is parsed as an int even though the field is a float, so a
                         // decimal value in the sheet throws an error.
-                        _timeForWin = int.Parse(mass2[LevelId + 1]);
+                        _timeForWin = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.ActiveNoUsePoison:
                     {
-                        _activeNoUsePoison = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeNoUsePoison = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveAchivmentDamageEnemyOnStack:
                     {
-                        _activeAchivmentDamageEnemyOnStack = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeAchivmentDamageEnemyOnStack = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveAchivmentFreezeEnemyOnStack:
                     {
-                        _activeAchivmentFreezeEnemyOnStack = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeAchivmentFreezeEnemyOnStack = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveAchivmentNoDamageOnLevel:
                     {
-                        _activeAchivmentNoDamageOnLevel = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeAchivmentNoDamageOnLevel = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveAchivmentNoLose50Hp:
                     {
-                        _activeAchivmentNoLose50Hp = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeAchivmentNoLose50Hp = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveAchivmentNoMissSpells:
                     {
-                        _activeAchivmentNoMissSpells = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeAchivmentNoMissSpells = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveAchivmentPoisonEnemyOnStack:
                     {
-                        _activeAchivmentPoisonEnemyOnStack = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeAchivmentPoisonEnemyOnStack = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveNoUseFireball:
                     {
-                        _activeNoUseFireball = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeNoUseFireball = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveNoUseFreeze:
                     {
-                        _activeNoUseFreeze = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeNoUseFreeze = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.ActiveNoUseLight:
                     {
-                        _activeNoUseLight = int.Parse(mass2[LevelId + 1]) == 1;
+                        _activeNoUseLight = int.Parse(cells[LevelId + 1]) == 1;
                         break;
                     }
                 case CONSTANTS.GoldActiveAchivmentDamageEnemyOnStack:
                     {
-                        _goldActiveAchivmentDamageEnemyOnStack = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveAchivmentDamageEnemyOnStack = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveAchivmentFreezeEnemyOnStack:
                     {
-                        _goldActiveAchivmentFreezeEnemyOnStack = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveAchivmentFreezeEnemyOnStack = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveAchivmentNoDamageOnLevel:
                     {
-                        _goldActiveAchivmentNoDamageOnLevel = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveAchivmentNoDamageOnLevel = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveAchivmentNoLose50Hp:
                     {
-                        _goldActiveAchivmentNoLose50Hp = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveAchivmentNoLose50Hp = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveAchivmentNoMissSpells:
                     {
-                        _goldActiveAchivmentNoMissSpells = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveAchivmentNoMissSpells = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveAchivmentPoisonEnemyOnStack:
                     {
-                        _goldActiveAchivmentPoisonEnemyOnStack = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveAchivmentPoisonEnemyOnStack = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveNoUseFireball:
                     {
-                        _goldActiveNoUseFireball = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveNoUseFireball = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveNoUseFreeze:
                     {
-                        _goldActiveNoUseFreeze = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveNoUseFreeze = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveNoUseLight:
                     {
-                        _goldActiveNoUseLight = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveNoUseLight = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.GoldActiveNoUsePoison:
                     {
-                        _goldActiveNoUsePoison = int.Parse(mass2[LevelId + 1]);
+                        _goldActiveNoUsePoison = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.SpawnEnemyProbabilites:
                     {
                         // List values are separated by ':', and empty entries are dropped. For
                         // example, "10:0:5" becomes 10, 0, 5, and an empty cell adds nothing.
-                        var mass3 = mass2[LevelId + 1].Split(new [] {":"}, StringSplitOptions.RemoveEmptyEntries);
-                        foreach (var s in mass3)
+                        var values = cells[LevelId + 1].Split(new [] {":"}, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (var s in values)
                         {
                             _spawningEnemiesProbabilites.Add(int.Parse(s));
                         }
@@ -446,8 +446,8 @@ public class LevelButtonInfo : MonoBehaviour
                     }
                 case CONSTANTS.GoldForEventsWhitSpawn:
                     {
-                        var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                        foreach (var s in mass3)
+                        var values = cells[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (var s in values)
                         {
                             _goldForEventsWhitSpawn.Add(int.Parse(s));
                         }
@@ -455,8 +455,8 @@ public class LevelButtonInfo : MonoBehaviour
                     }
                 case CONSTANTS.CountForEventsWhitSpawn:
                     {
-                        var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                        foreach (var s in mass3)
+                        var values = cells[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (var s in values)
                         {
                             _countForEventsWhitSpawn.Add(int.Parse(s));
                         }
@@ -464,8 +464,8 @@ public class LevelButtonInfo : MonoBehaviour
                     }
                 case CONSTANTS.IndexForEventsWhitSpawn:
                     {
-                        var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                        foreach (var s in mass3)
+                        var values = cells[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (var s in values)
                         {
                             _indexForEventsWhitSpawn.Add(int.Parse(s));
                         }
@@ -473,8 +473,8 @@ public class LevelButtonInfo : MonoBehaviour
                     }
                 case CONSTANTS.GoldForEventsWhitUpSpawnProbability:
                     {
-                        var mass3 = mass2[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                        foreach (var s in mass3)
+                        var values = cells[LevelId + 1].Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (var s in values)
                         {
                             _goldForEventsWhitUpSpawnProbability.Add(int.Parse(s));
                         }
@@ -485,12 +485,12 @@ public class LevelButtonInfo : MonoBehaviour
                         // Groups are separated by '|' and the values within a group by ':'. For
                         // example, "1:2|3" becomes the lists [1,2] and [3]. Empty values inside a
                         // group are not removed, so "1::2" throws an error.
-                        var mass3 = mass2[LevelId + 1].Split(new[] {"|"}, StringSplitOptions.RemoveEmptyEntries); 
-                        foreach (var s in mass3)
+                        var values = cells[LevelId + 1].Split(new[] {"|"}, StringSplitOptions.RemoveEmptyEntries); 
+                        foreach (var s in values)
                         {
                             _upSpawnProbability.Add(new List<int>());
-                            var mass4 = s.Split(':');
-                            foreach (var d in mass4)
+                            var groupValues = s.Split(':');
+                            foreach (var d in groupValues)
                             {
                                 _upSpawnProbability[_upSpawnProbability.Count -1].Add(int.Parse(d));
                             }
@@ -499,13 +499,13 @@ public class LevelButtonInfo : MonoBehaviour
                     }
                 case CONSTANTS.Ground:
                     {
-                        _ground = int.Parse(mass2[LevelId + 1]);
+                        _ground = int.Parse(cells[LevelId + 1]);
                         break;
                     }
                 case CONSTANTS.IntervalForSpawnEnemy:
                     {
                         // The sheet's decimal separator is '.', whatever the device locale.
-                        _intervalForSpawnEnemy = float.Parse(mass2[LevelId + 1], System.Globalization.CultureInfo.InvariantCulture);
+                        _intervalForSpawnEnemy = float.Parse(cells[LevelId + 1], System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     }
                 case "":

@@ -15,7 +15,7 @@ public class MoPubApi : MonoBehaviour
 	private bool ReadyForVideoAd;
 	public bool AutoPlayVideoAd;
 
-    private static int CountShowINt;
+    private static int CountShowInterstitial;
 
 
     // Singleton
@@ -104,10 +104,10 @@ public class MoPubApi : MonoBehaviour
             return;
         }
 
-        CountShowINt++;
-        if(CountShowINt >= 3)
+        CountShowInterstitial++;
+        if(CountShowInterstitial >= 3)
         {
-            CountShowINt = 0;
+            CountShowInterstitial = 0;
             Debug.Log("ShowInterstitial | ReadyForVideoAd = " + ReadyForVideoAd);
 
             MoPub.showInterstitialAd(InterstitialAdUnitId);

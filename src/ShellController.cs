@@ -152,11 +152,11 @@ public class ShellController : MonoBehaviour, IPauseable
 
         if (Math.Abs(dCarrotPositionX) + Math.Abs(dCarrotPositionY) > 0)
         {
-            float tan = (float)Math.Atan2(dCarrotPositionY, dCarrotPositionX);
-            float tanDegr = tan * 360 / (2 * 3.1415926f);
+            float angle = (float)Math.Atan2(dCarrotPositionY, dCarrotPositionX);
+            float angleDegrees = angle * 360 / (2 * (float)Math.PI);
             // Atan2 gives the angle from the +X axis; subtracting 90 makes the sprite's up
             // direction point at the target.
-            float rotate = tanDegr - 90;
+            float rotate = angleDegrees - 90;
             transform.eulerAngles = new Vector3(0, 0, rotate);
         }
         else

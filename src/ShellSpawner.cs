@@ -146,7 +146,7 @@ public class ShellSpawner : MonoBehaviour,IPauseable {
     /// Restore fireball time
     /// </summary>
     public float TimeForFireball = 5f;
-    private float _currentTimeTimeForFireball = 0f;
+    private float _currentTimeForFireball = 0f;
     public GameObject FireballObject;
     #endregion
 
@@ -596,11 +596,11 @@ public class ShellSpawner : MonoBehaviour,IPauseable {
 			FireballObject.transform.localScale = new Vector3(0, 0, 0);
         } else {
             if (CurrentFireBall < MaxFireBall) {
-                this._currentTimeTimeForFireball += Time.deltaTime;
-                ImageForFireballsCoolDown.fillAmount = this._currentTimeTimeForFireball / TimeForFireball;
-                if (this._currentTimeTimeForFireball >= TimeForFireball) {
+                this._currentTimeForFireball += Time.deltaTime;
+                ImageForFireballsCoolDown.fillAmount = this._currentTimeForFireball / TimeForFireball;
+                if (this._currentTimeForFireball >= TimeForFireball) {
                     this.CurrentFireBall++;
-                    this._currentTimeTimeForFireball = 0;
+                    this._currentTimeForFireball = 0;
                     this.TextViewForCurrentFireBall.text = CurrentFireBall+(string.Empty);
                 }
             }

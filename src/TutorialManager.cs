@@ -103,9 +103,9 @@ public class TutorialManager : MonoBehaviour {
     /// </summary>
     private void CallForAll(string function)
     {
-        GameObject[] o = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
-        foreach (GameObject g in o)
-            g.SendMessage(function, SendMessageOptions.DontRequireReceiver);
+        GameObject[] gameObjects = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
+        foreach (GameObject go in gameObjects)
+            go.SendMessage(function, SendMessageOptions.DontRequireReceiver);
 
     }
 

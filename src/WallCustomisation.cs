@@ -23,19 +23,19 @@ public class WallCustomisation : MonoBehaviour {
         // The health upgrade level picks the wall sprite. Levels past the end of the list clamp to
         // the last sprite and show the first bridge; the second-to-last level shows the third
         // bridge.
-        int val = PrefabController.GetCharacteristicsLevel(CONSTANTS.CHARACTERISTICS.HEALTH);
-        if (val >= UpgradeWallSprites.Count){
-            val = UpgradeWallSprites.Count - 1;
+        int healthLevel = PrefabController.GetCharacteristicsLevel(CONSTANTS.CHARACTERISTICS.HEALTH);
+        if (healthLevel >= UpgradeWallSprites.Count){
+            healthLevel = UpgradeWallSprites.Count - 1;
             CastelWall1Bridge.gameObject.SetActive(true);
-        }else if(val+1 >= UpgradeWallSprites.Count){
+        }else if(healthLevel+1 >= UpgradeWallSprites.Count){
             CastelWall3Bridge.gameObject.SetActive(true);
         }
         // A negative level falls back to the first sprite. An empty sprite list still fails at the
         // index below.
-        if (val < 0)
-            val = 0;
+        if (healthLevel < 0)
+            healthLevel = 0;
         foreach (var spriteRenderer in WallSpriteRenderers) {
-				spriteRenderer.sprite = UpgradeWallSprites[val];
+				spriteRenderer.sprite = UpgradeWallSprites[healthLevel];
 		}
 	}
 

@@ -115,36 +115,36 @@ namespace Assets.Scripts.Core
         public void Show(GameObject panel)
         {
             NoislyController.Initiates.Play("Click");
-            PanelMovingParams pManag = panel.GetComponent<PanelMovingParams>();
-            switch (pManag.AnimationType)
+            PanelMovingParams movingParams = panel.GetComponent<PanelMovingParams>();
+            switch (movingParams.AnimationType)
             {
                 case PanelMovingParams.AnimationShowingType.Display:
 
-                    if (!panel.GetComponent<Animation>().isPlaying && !pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && !movingParams.OnFocus)
                     {
-                        pManag.OnFocus = true;
-                        DisplayController.GetDisplayController().DisplayPanel(pManag.Blackout, pManag.BackgroundColor, pManag.gameObject);
+                        movingParams.OnFocus = true;
+                        DisplayController.GetDisplayController().DisplayPanel(movingParams.Blackout, movingParams.BackgroundColor, movingParams.gameObject);
                     }
                     break;
                 case PanelMovingParams.AnimationShowingType.Manifestation:
-                    if (!panel.GetComponent<Animation>().isPlaying && !pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && !movingParams.OnFocus)
                     {
-                        pManag.OnFocus = true;
-                        ManifestationController.GetManifestationController().DisplayPanel(pManag.Blackout, pManag.BackgroundColor, pManag.gameObject);
+                        movingParams.OnFocus = true;
+                        ManifestationController.GetManifestationController().DisplayPanel(movingParams.Blackout, movingParams.BackgroundColor, movingParams.gameObject);
                     }
                     break;
                 case PanelMovingParams.AnimationShowingType.Moving:
-                    if (!panel.GetComponent<Animation>().isPlaying && !pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && !movingParams.OnFocus)
                     {
-                        pManag.OnFocus = true;
-                        MoveController.GetMoveController().MoveSide(pManag.SideShow, pManag.gameObject);
+                        movingParams.OnFocus = true;
+                        MoveController.GetMoveController().MoveSide(movingParams.SideShow, movingParams.gameObject);
                     }
                     break;
                 default:
-                    if (!panel.GetComponent<Animation>().isPlaying && !pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && !movingParams.OnFocus)
                     {
-                        pManag.OnFocus = true;
-                        DisplayController.GetDisplayController().DisplayPanel(pManag.Blackout, pManag.BackgroundColor, pManag.gameObject);
+                        movingParams.OnFocus = true;
+                        DisplayController.GetDisplayController().DisplayPanel(movingParams.Blackout, movingParams.BackgroundColor, movingParams.gameObject);
                     }
                     break;
             }
@@ -157,35 +157,35 @@ namespace Assets.Scripts.Core
         public void Close(GameObject panel)
         {
             NoislyController.Initiates.Play("Click");
-            PanelMovingParams pManag = panel.GetComponent<PanelMovingParams>();
-            switch (pManag.AnimationType)
+            PanelMovingParams movingParams = panel.GetComponent<PanelMovingParams>();
+            switch (movingParams.AnimationType)
             {
                 case PanelMovingParams.AnimationShowingType.Display:
-                    if (!panel.GetComponent<Animation>().isPlaying && pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && movingParams.OnFocus)
                     {
-                        pManag.OnFocus = false;
-                        DisplayController.GetDisplayController().ClosePanel(pManag.Blackout, pManag.BackgroundColor, pManag.gameObject);
+                        movingParams.OnFocus = false;
+                        DisplayController.GetDisplayController().ClosePanel(movingParams.Blackout, movingParams.BackgroundColor, movingParams.gameObject);
                     }
                     break;
                 case PanelMovingParams.AnimationShowingType.Manifestation:
-                    if (!panel.GetComponent<Animation>().isPlaying && pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && movingParams.OnFocus)
                     {
-                        pManag.OnFocus = false;
-                        ManifestationController.GetManifestationController().ClosePanel(pManag.Blackout, pManag.BackgroundColor, pManag.gameObject);
+                        movingParams.OnFocus = false;
+                        ManifestationController.GetManifestationController().ClosePanel(movingParams.Blackout, movingParams.BackgroundColor, movingParams.gameObject);
                     }
                     break;
                 case PanelMovingParams.AnimationShowingType.Moving:
-                    if (!panel.GetComponent<Animation>().isPlaying && pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && movingParams.OnFocus)
                     {
-                        pManag.OnFocus = false;
-                        MoveController.GetMoveController().MoveSide(pManag.SideClose, pManag.gameObject);
+                        movingParams.OnFocus = false;
+                        MoveController.GetMoveController().MoveSide(movingParams.SideClose, movingParams.gameObject);
                     }
                     break;
                 default:
-                    if (!panel.GetComponent<Animation>().isPlaying && pManag.OnFocus)
+                    if (!panel.GetComponent<Animation>().isPlaying && movingParams.OnFocus)
                     {
-                        pManag.OnFocus = false;
-                        DisplayController.GetDisplayController().ClosePanel(pManag.Blackout, pManag.BackgroundColor, pManag.gameObject);
+                        movingParams.OnFocus = false;
+                        DisplayController.GetDisplayController().ClosePanel(movingParams.Blackout, movingParams.BackgroundColor, movingParams.gameObject);
                     }
                     break;
             }
