@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 10 to 18: panels, mana offer, shop, purchases, ads, social, sound, languages, reset.</summary>
+    /// <summary>Panels, the mana offer, shop, purchases, ads, social, sound, languages and the progress reset.</summary>
     public class MenuJobTests
     {
         static AudioSource Sounds
@@ -119,7 +119,6 @@ namespace Tests
             Assert.Equal("wall_stone", Game.Find("Wall").GetComponent<SpriteRenderer>().sprite.name);
         }
 
-        /// <summary>Fails before the mend of issue 9 (no-ads purchase not granted).</summary>
         [Fact]
         public void PurchasesGrantOnlyWhenPaid()
         {
@@ -143,7 +142,6 @@ namespace Tests
             Assert.Equal(shown, Count("interstitial ad shown"));
         }
 
-        /// <summary>Fails before the mend of issue 9 (the menu's video reward lost).</summary>
         [Fact]
         public void AdsShowEveryThirdInterstitialAndRewardVideos()
         {
